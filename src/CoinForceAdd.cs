@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class CoinForceAdd : MonoBehaviour
+{
+    Rigidbody m_Rigidbody;
+    float m_Timer;
+
+    private void Awake()
+    {
+        m_Rigidbody = GetComponent<Rigidbody>();
+    }
+
+    void Update()
+    {
+        if (transform.position.y < -1) // if below front of camera
+        {
+            gameObject.SetActive(false);
+            m_Rigidbody.Sleep();
+        }
+    }
+
+    void OnEnable()
+    {
+        m_Timer = 0;
+        transform.rotation = Random.rotation;
+        float lhssomeFloat = Random.Range(200, 450);
+        float lhssomeDirectalFloat = Random.Range(-100, 100);
+        m_Rigidbody.AddTorque(Vector3.forward * -lhssomeFloat);
+        m_Rigidbody.AddForce(Vector3.right * lhssomeDirectalFloat);
+        m_Rigidbody.AddForce(Vector3.forward * -lhssomeFloat);
+        m_Rigidbody.AddForce(Vector3.up * 100);
+    }// OnEnable()
+}// Coin Script

@@ -1,0 +1,55 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Moves this object to the pointer or first touch each frame, at depth m_OffsetZ from the camera.
+/// </summary>
+public class FollowMouse : MonoBehaviour
+{
+    public float m_OffsetZ = 0;
+    private float m_TouchPressure = 1f;
+    bool m_ReverseAdd;
+    public Vector3 m_PosOffset;
+
+    void Start()
+    {
+        StartCoroutine(DelayUpdateOffset());
+    }
+
+    IEnumerator DelayUpdateOffset()
+    {
+        yield return new WaitForSeconds(0.5f);
+        // After half a second the offset is cleared on non-mobile, so m_PosOffset only applies on
+        // mobile.
+        if (!CGameManager.m_IsMobile)
+        {
+            m_PosOffset = new Vector3(0, 0, 0);
+        }
+    }
+
+    void Update()
+    {
+        Vector3 mousePosition;
+        if (CGameManager.m_IsMobile)
+        {
+            // GetTouch(0) throws when there is no touch, so this needs a finger down on mobile.
+            mousePosition = Input.GetTouch(0).position;
+        }
+        else
+        {
+            mousePosition = Input.mousePosition;
+        }
+        // ScreenToWorldPoint uses z as distance from the camera.
+        mousePosition.z = m_OffsetZ;
+        transform.position = Camera.main.ScreenToWorldPoint(mousePosition) + m_PosOffset;
+    }
+
+    void DetectTouchPressure()
+    {
+        if(Input.touchPressureSupported)
+        {
+            m_TouchPressure = Input.GetTouch(0).pressure;
+        }
+    }
+}
