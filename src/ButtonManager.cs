@@ -1,9 +1,7 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 using System.Collections;
-using Facebook.Unity;
 
 public class ButtonManager : MonoBehaviour
 {
@@ -102,12 +100,12 @@ public class ButtonManager : MonoBehaviour
 
     public void OpenWatchAdScreen()
     {
-        CEventManager.QueueEvent(new CEventPlayer_ActivateWatchAdScreen(E_RewardedAdLocation.SHOP));
+        CEventManager.QueueEvent(new CEventPlayer_ActivateWatchAdScreen((int)E_RewardedAdLocation.SHOP));
     }
 
     public void OpenIAPScreen()
     {
-        CEventManager.QueueEvent(new CEventPlayer_OpenIAPScreen(E_IAPLocation.Shop));
+        CEventManager.QueueEvent(new CEventPlayer_OpenIAPScreen((int)E_IAPLocation.Shop));
     }
 
     public void OpenChangeRoomBar()

@@ -4,10 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using LorlaZo;
-using QualaVo.Utilities;
 using I2.Loc;
-using RO;
 
 [System.Serializable]
 public class CCosmeticInventoryManager : CSingleton<CCosmeticInventoryManager>

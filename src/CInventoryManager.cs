@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
 using UnityEngine.UI;
-using Facebook.Unity;
 
 [Serializable]
 public class CInventoryManager : CSingleton<CInventoryManager>

@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using RootMotion;
 using RootMotion.Dynamics;
-using RootMotion.FinalIK;
 
 /// <summary>
 /// Drives either the swaying cat (m_IsCat) or a scrolling object that only moves toward -z once the

@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using RootMotion;
 using RootMotion.Dynamics;
-using RootMotion.FinalIK;
 
 /// <summary>
 /// Same behaviour as the balancing cat, but a loss reloads MiniGame_Karate. It also listens for the

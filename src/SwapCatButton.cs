@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Facebook.Unity;
 
 /// <summary>
 /// One slot for a cat: shows its name, face and eyes when that cat exists, otherwise shows the off

@@ -1,0 +1,96 @@
+// Plain stand-in for the Unity engine (which can't run here): Component, Behaviour and MonoBehaviour
+// (enabled state, coroutines, print). The messages themselves are called by Engine.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_GameObject;
+
+        public GameObject gameObject { get { return m_GameObject; } }
+        public Transform transform { get { return ReferenceEquals(m_GameObject, null) ? null : m_GameObject.m_Transform; } }
+
+        internal override string GetName() { return ReferenceEquals(m_GameObject, null) ? base.GetName() : m_GameObject.name; }
+
+        internal override void SetName(string value)
+        {
+            if (ReferenceEquals(m_GameObject, null))
+                base.SetName(value);
+            else
+                m_GameObject.name = value;
+        }
+
+        public string tag
+        {
+            get { return m_GameObject.tag; }
+            set { m_GameObject.tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
+
+        public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+
+        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+
+        // Graphics need a RectTransform (adding one turns the plain Transform into one).
+        internal virtual bool NeedsRectTransform { get { return false; } }
+
+        // Called on the copy after Instantiate copied the fields, to rebuild per-instance state.
+        internal virtual void OnCloned(Component original) { }
+
+        // Advanced once a frame by the engine while live (animation and audio clocks).
+        internal virtual void EngineTick(float deltaTime) { }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                    return;
+                m_Enabled = value;
+                MonoBehaviour mb = this as MonoBehaviour;
+                if (!ReferenceEquals(mb, null))
+                    Engine.UpdateLive(mb);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && !m_Destroyed && !ReferenceEquals(m_GameObject, null) && m_GameObject.activeInHierarchy; }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_Awoken;
+        internal bool m_Started;
+        internal bool m_Live;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+
+        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
+
+        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
+
+        public static void print(object message) { Console.WriteLine(Debug.Format(message)); }
+    }
+}
