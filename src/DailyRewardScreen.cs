@@ -289,17 +289,17 @@ public class DailyRewardScreen : MonoBehaviour
         if (cosmeticGrpIndex == 1)
         {
             print("unlock VR");
-            CCosmeticInventoryData.m_CosmeticFaceList[15].m_HasItem = true;
+            CCosmeticInventoryData.m_CosmeticFaceList[12].m_HasItem = true;
         }
         else if (cosmeticGrpIndex == 2)
         {
             print("unlock HeadPhone");
-            CCosmeticInventoryData.m_CosmeticHeadList[17].m_HasItem = true;
+            CCosmeticInventoryData.m_CosmeticHeadList[12].m_HasItem = true;
         }
         else if (cosmeticGrpIndex == 3)
         {
             print("unlock VRSuit");
-            CCosmeticInventoryData.m_CosmeticBodyList[16].m_HasItem = true;
+            CCosmeticInventoryData.m_CosmeticBodyList[12].m_HasItem = true;
         }
         CEventManager.QueueEvent(new CEventPlayer_ActivateCollectedDailyRewardScreen(5, cosmeticGrpIndex, cosmeticItemIndex));
     }

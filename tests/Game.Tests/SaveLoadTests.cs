@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,14 +10,7 @@ public class SaveLoadTests : GameTest
         // First launch, as CGameManager.LoadData does it: no save yet, so a fresh one is written.
         Assert.False(CSaveLoad.Load());
         CSaveLoad.Save();
-        GameObject dataObject = new GameObject("CPlayerData");
-        dataObject.SetActive(false);
-        CPlayerData playerData = dataObject.AddComponent<CPlayerData>();
-        playerData.m_TextureListDisplay = new List<Texture2D> { new Texture2D(1, 1) };
-        playerData.m_CatFaceTextureListDisplay = new List<Sprite> { new Sprite() };
-        playerData.m_CatEyeTextureListDisplay = new List<Sprite> { new Sprite() };
-        dataObject.AddComponent<CCosmeticInventoryData>();
-        dataObject.SetActive(true);
+        CreatePlayerData();
 
         CPlayerData.SetNewCatData(1, "Mittens", 0, 0);
         CPlayerData.InventoryList[3].m_ItemList[0].m_Amount = 4;
