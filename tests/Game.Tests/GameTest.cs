@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +18,38 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(m_DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_DataDir);
         Engine.Reset();
+        ResetGameStatics();
+    }
+
+    /// <summary>
+    /// Gives the static fields of the game and the plug-ins (CPlayerData, CEventManager, CGameData,
+    /// billing ...) the values a new
+    /// process starts with, so that each test, and each new start within a test, begins as a fresh
+    /// launch of the app does.
+    /// </summary>
+    protected static void ResetGameStatics()
+    {
+        List<Type> types = new List<Type>(typeof(CPlayerData).Assembly.GetTypes());
+        types.AddRange(typeof(GameDataEditor.GDEDataManager).Assembly.GetTypes());
+        foreach (Type type in types)
+        {
+            if (type.IsGenericTypeDefinition || type.Name.StartsWith("<"))
+                continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            }
+            if (type.TypeInitializer != null)
+            {
+                // Runs the static initialisers again (reflection's Invoke does not re-run them).
+                DynamicMethod rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
+        }
     }
 
     /// <summary>
@@ -33,6 +67,44 @@ public abstract class GameTest : IDisposable
         dataObject.AddComponent<CCosmeticInventoryData>();
         dataObject.SetActive(true);
         return playerData;
+    }
+
+    /// <summary>
+    /// Runs the start program's commands and returns what it printed.
+    /// </summary>
+    protected static string Run(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string command in commands)
+                GameHost.Execute(command);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    /// <summary>Starts the scene as the start program does, and runs the commands.</summary>
+    protected static string Start(string scene, params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            ResetGameStatics();
+            GameHost.Start(scene);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output + Run(commands);
     }
 
     public void Dispose()
