@@ -17,7 +17,19 @@ public static partial class CatScene
         m_Canvas = Scenes.m_Canvas;
         BuildGameMode();
         Scenes.m_Tutorial.m_SwipeToStartImage = m_GameMode.m_SwipeToStartImage;
+        BuildPetting();
+        BuildCatManagement();
+        BuildRewards();
+        BuildNavigation();
+        BuildShakeAndSettings();
     }
+
+    // The objects of the other jobs, each in its own CatScene.*.cs part.
+    static partial void BuildPetting();
+    static partial void BuildCatManagement();
+    static partial void BuildRewards();
+    static partial void BuildNavigation();
+    static partial void BuildShakeAndSettings();
 
     static void BuildGameMode()
     {

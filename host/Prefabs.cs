@@ -7,7 +7,7 @@ using UnityEngine;
 /// The prefabs that src loads through Resources, built in code with the components and children
 /// the scripts expect; art is blank.
 /// </summary>
-public static class Prefabs
+public static partial class Prefabs
 {
     public static void Register()
     {
@@ -24,7 +24,13 @@ public static class Prefabs
             string itemName = (string)field.GetValue(null);
             Engine.RegisterPrefab("Item/" + itemName, () => Item(itemName));
         }
+        RegisterShopPrefabs();
+        RegisterMiniGamePrefabs();
     }
+
+    // The prefabs of the other scenes, each group in its own Prefabs.*.cs part.
+    static partial void RegisterShopPrefabs();
+    static partial void RegisterMiniGamePrefabs();
 
     /// <summary>
     /// The cat: movement, cosmetics and animator on the root; the mesh with its body and eye

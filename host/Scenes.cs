@@ -19,7 +19,16 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("cat", CatScene.Build);
+        RegisterShopScenes();
+        RegisterMiniGameScenes();
     }
+
+    // The other scenes, each group in its own Scenes.*.cs part.
+    static partial void RegisterShopScenes();
+    static partial void RegisterMiniGameScenes();
+
+    // The purchase and watch-ad screens, which every scene that offers them carries (Common calls it).
+    static partial void BuildPurchaseScreens();
 
     /// <summary>Builds the objects every scene has; the tutorial's panels go under TutorialPanels.</summary>
     public static void Common(E_Scene analyticsScene, string musicName)
@@ -74,5 +83,7 @@ public static partial class Scenes
         miniGame.m_CatIcons = Build.Children(Build.Group("TransitionCatIcons", transition.m_MiniGame, 5, "TransitionCatIcon"));
         miniGame.m_GemIcon = Build.Image("TransitionStar", transition.m_MiniGame).gameObject;
         miniGame.m_CoinIcon = Build.Image("TransitionHeart", transition.m_MiniGame).gameObject;
+
+        BuildPurchaseScreens();
     }
 }
