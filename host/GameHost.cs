@@ -195,7 +195,10 @@ public static class GameHost
         }
     }
 
-    /// <summary>Prints the screen: every shown Text and TextMesh with its object's name.</summary>
+    /// <summary>
+    /// Prints the screen: every shown Text and TextMesh with its object's name, and the fill of
+    /// every shown bar (an Image whose object's name ends in "Bar", filled by its x scale).
+    /// </summary>
     static void Show()
     {
         foreach (GameObject go in Engine.AllLiveObjects)
@@ -205,6 +208,9 @@ public static class GameHost
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled)
                 Console.WriteLine(go.name + ": " + text.text);
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.enabled && go.name.EndsWith("Bar"))
+                Console.WriteLine(go.name + ": " + go.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
             TextMesh textMesh = go.GetComponent<TextMesh>();
             if (textMesh != null)
                 Console.WriteLine(go.name + ": " + textMesh.text);
