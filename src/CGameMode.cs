@@ -753,7 +753,7 @@ public class CGameMode : CSingleton<CGameMode> {
         }
         SoundManager.PlayAudioForceChannel("SFX_Rub6", 1.0f, 0.8f, 6);
         if (IsMaxAPLevel()) {
-            m_ExpAmount += m_APAdd + (m_CurrentPropPower * m_CurrentPropValueMultiplier * 5);
+            m_ExpAmount += m_APAdd + (evt.m_PropPower * m_CurrentPropValueMultiplier * 5);
             if (m_ExpAmount > 1f) {
                 AddEXPAmount(Mathf.FloorToInt(m_ExpAmount));
                 m_ExpAmount = 0f;
@@ -764,12 +764,12 @@ public class CGameMode : CSingleton<CGameMode> {
         else {
             // Touching with an item gives AP at weight 15 instead of the 4 used for brushing. The
             // EXP for an item touch also includes the flat m_APAdd.
-            float APAdd = m_APAdd + m_CurrentPropPower * m_CurrentPropValueMultiplier * 15;
+            float APAdd = m_APAdd + evt.m_PropPower * m_CurrentPropValueMultiplier * 15;
             m_APTotal += APAdd;
             m_APCurrent += APAdd;
             SetAP(m_APTotal);
 
-            m_ExpAmount += m_APAdd + m_CurrentPropPower * m_CurrentPropValueMultiplier * 5;
+            m_ExpAmount += m_APAdd + evt.m_PropPower * m_CurrentPropValueMultiplier * 5;
             if (m_ExpAmount > 1f) {
                 AddEXPAmount(Mathf.FloorToInt(m_ExpAmount));
                 m_ExpAmount = 0f;
@@ -791,17 +791,17 @@ public class CGameMode : CSingleton<CGameMode> {
     }
 
     private void CPlayer_OnReleaseProp(CEventPlayer_ReleaseProp evt) {
-        // The meow tier depends on how many EXP grants happened during the hold. Exact boundary
-        // counts such as 5, 10, 15 and 20 fall through with no sound.
+        // The meow tier depends on how many EXP grants happened during the hold. Each tier starts
+        // at its boundary: 5, 10, 15 and 20 begin the next tier.
         if (m_BrushTime > 1 && m_BrushTime < 5) {
             MusicPlayer.SFX_CatMeow(1);
-        } else if (m_BrushTime > 5 && m_BrushTime < 10) {
+        } else if (m_BrushTime >= 5 && m_BrushTime < 10) {
             MusicPlayer.SFX_CatMeow(2);
-        } else if (m_BrushTime > 10 && m_BrushTime < 15) {
+        } else if (m_BrushTime >= 10 && m_BrushTime < 15) {
             MusicPlayer.SFX_CatMeow(3);
-        } else if (m_BrushTime > 15 && m_BrushTime < 20) {
+        } else if (m_BrushTime >= 15 && m_BrushTime < 20) {
             MusicPlayer.SFX_CatMeow(4);
-        } else if (m_BrushTime > 20) {
+        } else if (m_BrushTime >= 20) {
             MusicPlayer.SFX_CatMeowRandom();
         }
         m_BrushTime = 0f;

@@ -82,10 +82,10 @@ public class CatPuppetCollisionLogic : MonoBehaviour {
     void CPlayer_OnChangeCat(CEventPlayer_ChangeCat evt) {
         // Ongoing contact is cleared for every cat on any change, not only the one being swapped.
         m_IsColliding = false;
-        if(evt.m_CatObject == transform.root) {
+        if(evt.m_CatObject == transform.root.gameObject) {
             m_IsCurrentCat = false;
         }
-        else if(evt.m_CatObjectEnter == transform.root) {
+        else if(evt.m_CatObjectEnter == transform.root.gameObject) {
             m_IsCurrentCat = true;
         }
     }
