@@ -151,7 +151,9 @@ public static partial class Prefabs
         GameObject item = Build.Obj(itemName);
         Build.Body(item);
         Build.Box(item, new Vector3(0.15f, 0.15f, 0.15f));
-        item.AddComponent<FollowMouse>().enabled = false;
+        FollowMouse follow = item.AddComponent<FollowMouse>();
+        follow.enabled = false;
+        follow.m_OffsetZ = 1.5f; // held in front of the cat (the camera is 2 from the cat), not on the camera
         item.AddComponent<CBoxItemLogic>().enabled = false;
         CProp prop = item.AddComponent<CProp>();
         prop.m_PropName = itemName;
