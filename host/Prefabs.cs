@@ -25,11 +25,13 @@ public static partial class Prefabs
             Engine.RegisterPrefab("Item/" + itemName, () => Item(itemName));
         }
         RegisterShopPrefabs();
+        RegisterCosmeticPrefabs();
         RegisterMiniGamePrefabs();
     }
 
     // The prefabs of the other scenes, each group in its own Prefabs.*.cs part.
     static partial void RegisterShopPrefabs();
+    static partial void RegisterCosmeticPrefabs();
     static partial void RegisterMiniGamePrefabs();
 
     /// <summary>

@@ -20,11 +20,13 @@ public static partial class Scenes
     {
         Engine.RegisterScene("cat", CatScene.Build);
         RegisterShopScenes();
+        RegisterCosmeticScene();
         RegisterMiniGameScenes();
     }
 
     // The other scenes, each group in its own Scenes.*.cs part.
     static partial void RegisterShopScenes();
+    static partial void RegisterCosmeticScene();
     static partial void RegisterMiniGameScenes();
 
     // The purchase and watch-ad screens, which every scene that offers them carries (Common calls it).
