@@ -347,11 +347,9 @@ public class CRandomEvent : MonoBehaviour
 			CEventManager.RemoveListener<CEventPlayer_ClaimBonusChest>(CPlayer_OnClaimBonusChest);
 			CEventManager.RemoveListener<CEventPlayer_AddGem>(CPlayer_OnPlayerReduceGem);
 		}else if(m_EventIndex == 6){
-			// This early return has no match in OnEnable, so once the player has voted, slot 6's
-			// listeners stay registered after disable.
+			// Once the player has voted the chance is reset; the listeners go either way.
 			if(CPlayerData.m_HasVoted){
 				ResetChance();
-				return;
 			}
 			
 			CEventManager.RemoveListener<CEventPlayer_PlayerGameStarted>(CPlayer_OnGameStarted);

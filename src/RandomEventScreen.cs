@@ -182,15 +182,14 @@ public class RandomEventScreen : MonoBehaviour
 
         int currentBoxLevel = CPlayerData.BoxScaleLevel;
 
-        // Coin price grows by 1500 per level: level 0 costs 500, level 2 costs 3500.
-        int heartPrice = 500 + 1500 * currentBoxLevel;
+        // The heart price BoxUpgradeText shows: level 0 costs 500, level 2 costs 1500.
+        int heartPrice = 500 * (currentBoxLevel + 1);
 
         if (CPlayerData.CoinAmount >= heartPrice)
         {
             MusicPlayer.SFX_BuyItemWithHeart();
             CEventManager.QueueEvent(new CEventPlayer_AddCoin(-heartPrice));
-            // Passes the current level, while the gem path passes level + 1.
-            CPlayerData.SetBoxScaleLevel(currentBoxLevel);
+            CPlayerData.SetBoxScaleLevel(currentBoxLevel + 1);
             OnBoughtItem();
         }
         else

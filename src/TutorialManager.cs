@@ -123,9 +123,9 @@ public class TutorialManager : MonoBehaviour {
             string _name = "cat";
             if (SceneManager.GetActiveScene().name == _name) {
 
-                // Arriving in the cat scene from step 17 or later always resumes at step 18 and
-                // saves that step.
-                CPlayerData.m_TutorialIndex = 18;
+                // Arriving in the cat scene from step 17 or later always resumes at step 18, in
+                // the manager and the save.
+                SetTutorialIndex(18);
 
                 HideAllTutorialGrp();
 
