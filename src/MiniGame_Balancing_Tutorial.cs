@@ -93,9 +93,11 @@ public class MiniGame_Balancing_Tutorial : MonoBehaviour
     }
     void CPlayer_OnTouchScreen (CEventPlayer_TouchScreen evt)
     {
-        // m_HasStarted is never set here, so the tutorial keeps cycling.
+        // The first touch starts the game: the hints fade out and stop cycling.
         if(!m_HasStarted)
         {
+            m_HasStarted=true;
+            FadeAll();
         }
     }
     #endregion

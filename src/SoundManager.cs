@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Plays the game's sound effects and music by name on a hidden object with one AudioSource per
 /// channel and one for music, kept across scene loads. Effect and music volumes are lowered by the
-/// player's saved settings (CPlayerData.m_SoundVolumeDecrease and m_MusicVolumeDecrease).
+/// player's saved settings (CPlayerData.m_SoundVolumeDecrease and m_MusicVolumeDecrease): effects
+/// as they start, the playing music on CEventPlayer_VolumeChanged.
 /// </summary>
 public static class SoundManager
 {
@@ -74,5 +75,11 @@ public static class SoundManager
         }
         m_MusicSource = soundObject.AddComponent<AudioSource>();
         m_MusicSource.loop = true;
+        CEventManager.AddListener<CEventPlayer_VolumeChanged>(CPlayer_OnVolumeChanged);
+    }
+
+    static void CPlayer_OnVolumeChanged(CEventPlayer_VolumeChanged evt)
+    {
+        m_MusicSource.volume = 1f - CPlayerData.m_MusicVolumeDecrease;
     }
 }
