@@ -161,6 +161,7 @@ public static partial class Prefabs
         GameObject heldBody = Build.Obj("HeldBody", item);
         Build.Body(heldBody, true);
         heldBody.AddComponent<MeshRenderer>();
+        item.AddComponent<AddForceOnShake>();
         return item;
     }
 }
