@@ -838,12 +838,12 @@ public class CInventoryManager : CSingleton<CInventoryManager>
 
     public void SearchPreviousAvailableItem()
     {
-        //  Loop inventory set
-        int setLoopLimit = m_CurrentBtnSetIndex + m_InventoryList.Count;  
+        //  Loop inventory set, one lap backwards
+        int setLoopLimit = m_CurrentBtnSetIndex - m_InventoryList.Count;  
         int itemStartIndex = m_CurrentItemIndex - 1;
         int invtIndex = 0;
 
-        for (int i = m_CurrentBtnSetIndex; i > -setLoopLimit; i--)
+        for (int i = m_CurrentBtnSetIndex; i > setLoopLimit; i--)
         {
             //  To ensure loop not out of limit
             invtIndex = (m_InventoryList.Count + i) % m_InventoryList.Count;
