@@ -88,6 +88,11 @@ public static class GameHost
                 if (a == null || b == null) return;
                 Engine.Collide(a, b, words.Length > 3 ? ParseFloat(words[3]) : 1f);
                 break;
+            case "put":
+                GameObject body = FreeBody(words[1]);
+                if (body == null) return;
+                body.transform.position = new Vector3(ParseFloat(words[2]), ParseFloat(words[3]), ParseFloat(words[4]));
+                break;
             case "pause":
                 Engine.SendApplicationPause(true);
                 return;
@@ -122,6 +127,22 @@ public static class GameHost
         if (found == null)
             Console.WriteLine("no object named " + path);
         return found;
+    }
+
+    /// <summary>
+    /// The shown object with that name whose Rigidbody is free (not kinematic): the one the physics
+    /// moves. The host has no solver, so `put` says where a fall, throw or shake took it.
+    /// </summary>
+    static GameObject FreeBody(string name)
+    {
+        foreach (GameObject go in Engine.AllLiveObjects)
+        {
+            Rigidbody rigidbody = go.GetComponent<Rigidbody>();
+            if (go.name == name && go.activeInHierarchy && rigidbody != null && !rigidbody.isKinematic)
+                return go;
+        }
+        Console.WriteLine("no free body named " + name);
+        return null;
     }
 
     static void Tap(string path, string method, string arg)
