@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
@@ -76,10 +75,9 @@ public class PurchaseTests : GameTest
         Billing.SucceedPurchasesForTests = true;
         Assert.DoesNotContain("Billing:", Run("tap IAPScreen BuyStarPack 6", "wait 0.1"));
 
-        // The cosmetic inventory honours the code: every head, face and body is owned.
+        // The wardrobe honours the code: every head, face and body is owned.
         Assert.Contains(CCosmeticInventoryData.m_CosmeticHeadList, cosmetic => !cosmetic.m_HasItem);
-        AddCosmeticInventoryManager();
-        Run("wait 1.5");
+        Start("cosmetic", "wait 1.5");
         Assert.All(CCosmeticInventoryData.m_CosmeticHeadList, cosmetic => Assert.True(cosmetic.m_HasItem));
         Assert.All(CCosmeticInventoryData.m_CosmeticFaceList, cosmetic => Assert.True(cosmetic.m_HasItem));
         Assert.All(CCosmeticInventoryData.m_CosmeticBodyList, cosmetic => Assert.True(cosmetic.m_HasItem));
@@ -95,24 +93,5 @@ public class PurchaseTests : GameTest
         CPlayerData.m_TutorialIndex = 21;
         Run("pause");
         return Start("cat", "wait 2", "tap Managers OpenIAPScreen", "wait 1", "show");
-    }
-
-    /// <summary>The wardrobe's inventory manager with the objects its start-up touches.</summary>
-    static void AddCosmeticInventoryManager()
-    {
-        GameObject grp = Build.Obj("TestWardrobe");
-        CCosmeticInventoryManager manager = grp.AddComponent<CCosmeticInventoryManager>();
-        manager.m_CloseBtn = Build.Obj("TestClose", grp);
-        manager.m_HeadBtnGrp = Build.Add<CosmeticButton>("TestHead", grp).gameObject;
-        manager.m_FaceBtnGrp = Build.Add<CosmeticButton>("TestFace", grp).gameObject;
-        manager.m_BodyBtnGrp = Build.Add<CosmeticButton>("TestBody", grp).gameObject;
-        manager.m_CosmeticBtnGrp = Build.Obj("TestCosmeticBtns", grp);
-        manager.m_CatSwapBtnGrp = Build.Obj("TestCatSwap", grp);
-        manager.m_BGLayerBottom = Build.Obj("TestBGLayer", grp);
-        manager.m_CosmeticUnlockedTextGroup = Build.Obj("TestUnlocked", grp);
-        manager.m_CosmeticUnlockedConditionText = Build.Text("TestUnlockedText", grp);
-        manager.m_CatName = Build.Text("TestCatName", grp);
-        manager.m_UnlockConditionText = Build.Text("TestCondition", grp);
-        manager.m_ItemObtainedFX = Build.Add<ParticleSystem>("TestFX", grp);
     }
 }
