@@ -1,12 +1,11 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The settings screen. It opens on CEventPlayer_ActivateSettingScreen. Each control switches one
-/// saved setting of CPlayerData and queues the event its reader listens for: sound and music
-/// (SoundManager), the touch cursor (TouchScreenVisibility) and photo mode (NoUIMode). It can also
-/// replay the tutorial. Each setting's text shows "On" or "Off".
+/// saved setting of CPlayerData: sound and music (SoundManager reads them itself), the touch
+/// cursor and photo mode (each queues the event its reader listens for: TouchScreenVisibility,
+/// NoUIMode). It can also replay the tutorial. Each setting's text shows "On" or "Off".
 /// </summary>
 public class SettingScreen : MonoBehaviour
 {
@@ -16,35 +15,18 @@ public class SettingScreen : MonoBehaviour
     public Text m_CursorText;
     public Text m_PhotoText;
 
-    void Start()
-    {
-        StartCoroutine(DelayLoadData());
-    }
-
-    /// <summary>
-    /// The save loads just after the scene starts, after the music has begun, so SoundManager is
-    /// told the loaded volumes once they are in.
-    /// </summary>
-    IEnumerator DelayLoadData()
-    {
-        yield return new WaitForSeconds(0.1f);
-        CEventManager.QueueEvent(new CEventPlayer_VolumeChanged());
-    }
-
     /// <summary>
     /// Sound is on at a decrease of 0 and off at 1.
     /// </summary>
     public void SoundButton()
     {
         CPlayerData.m_SoundVolumeDecrease = CPlayerData.m_SoundVolumeDecrease == 0f ? 1f : 0f;
-        CEventManager.QueueEvent(new CEventPlayer_VolumeChanged());
         ShowSettings();
     }
 
     public void MusicButton()
     {
         CPlayerData.m_MusicVolumeDecrease = CPlayerData.m_MusicVolumeDecrease == 0f ? 1f : 0f;
-        CEventManager.QueueEvent(new CEventPlayer_VolumeChanged());
         ShowSettings();
     }
 

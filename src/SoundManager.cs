@@ -4,7 +4,7 @@ using UnityEngine;
 /// Plays the game's sound effects and music by name on a hidden object with one AudioSource per
 /// channel and one for music, kept across scene loads. Effect and music volumes are lowered by the
 /// player's saved settings (CPlayerData.m_SoundVolumeDecrease and m_MusicVolumeDecrease): effects
-/// as they start, the playing music on CEventPlayer_VolumeChanged.
+/// as they start, the playing music every frame.
 /// </summary>
 public static class SoundManager
 {
@@ -75,10 +75,14 @@ public static class SoundManager
         }
         m_MusicSource = soundObject.AddComponent<AudioSource>();
         m_MusicSource.loop = true;
-        CEventManager.AddListener<CEventPlayer_VolumeChanged>(CPlayer_OnVolumeChanged);
+        soundObject.AddComponent<SoundManagerRunner>();
     }
 
-    static void CPlayer_OnVolumeChanged(CEventPlayer_VolumeChanged evt)
+    /// <summary>
+    /// Called every frame by the runner, so the music follows the setting however it changes
+    /// (the settings screen, or a save loaded after the music started).
+    /// </summary>
+    public static void ApplyMusicVolume()
     {
         m_MusicSource.volume = 1f - CPlayerData.m_MusicVolumeDecrease;
     }

@@ -74,37 +74,37 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static string Run(params string[] commands)
     {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
+        return Capture(() =>
         {
             foreach (string command in commands)
                 GameHost.Execute(command);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
+        });
     }
 
     /// <summary>Starts the scene as the start program does, and runs the commands.</summary>
     protected static string Start(string scene, params string[] commands)
+    {
+        return Capture(() =>
+        {
+            ResetGameStatics();
+            GameHost.Start(scene);
+        }) + Run(commands);
+    }
+
+    static string Capture(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            ResetGameStatics();
-            GameHost.Start(scene);
+            action();
         }
         finally
         {
             Console.SetOut(console);
         }
-        return output + Run(commands);
+        return output.ToString();
     }
 
     public void Dispose()
