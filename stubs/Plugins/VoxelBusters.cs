@@ -33,9 +33,6 @@ namespace VoxelBusters.NativePlugins
     {
         public string ProductIdentifier { get; set; }
         public string Name { get; set; }
-        public string Description { get; set; }
-        public float Price { get; set; }
-        public string LocalizedPrice { get; set; }
         public string CurrencyCode { get; set; }
         /// <summary>A consumable product (a star pack) can be bought again and again.</summary>
         public bool IsConsumable { get; set; }
@@ -49,16 +46,13 @@ namespace VoxelBusters.NativePlugins
     public enum eBillingTransactionState
     {
         PURCHASED,
-        FAILED,
-        RESTORED,
-        REFUNDED
+        FAILED
     }
 
     public enum eBillingTransactionVerificationState
     {
         SUCCESS,
-        FAILED,
-        NOT_CHECKED
+        FAILED
     }
 
     public class BillingTransaction
@@ -160,7 +154,6 @@ namespace VoxelBusters.NativePlugins
     public class ShareSheet : IShareView
     {
         public string Text { get; set; }
-        public string URL { get; set; }
         public string ImagePath { get; private set; }
 
         public void AttachImageAtPath(string imagePath)

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public AnimationClip() { }
-
         public AnimationClip(string name, float length)
         {
             this.name = name;
@@ -128,12 +126,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = this[name];
-            return s != null && s.enabled;
-        }
-
         // A playing state runs time += speed * dt and stops (rewound) when it leaves [0, length].
         internal override void EngineTick(float deltaTime)
         {
@@ -166,20 +158,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
 
-        public bool GetBool(string name)
-        {
-            bool v;
-            return m_Bools.TryGetValue(name, out v) && v;
-        }
-
         public void SetInteger(string name, int value) { m_Ints[name] = value; }
-
-        public int GetInteger(string name)
-        {
-            int v;
-            return m_Ints.TryGetValue(name, out v) ? v : 0;
-        }
-
     }
 
     public sealed class AudioClip : Object
@@ -235,7 +214,5 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
-
-        public void Stop() { isPlaying = false; }
     }
 }

@@ -11,15 +11,12 @@ namespace UnityEngine
     {
         internal const double FrameSeconds = 1.0 / 60.0;
         internal static double s_Time;
-        static double s_Unscaled;
         static float s_TimeScale = 1f;
 
         public static int frameCount { get; private set; }
         public static float deltaTime { get; private set; } = (float)FrameSeconds;
         public static float unscaledDeltaTime { get; private set; } = (float)FrameSeconds;
         public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
         public static float fixedDeltaTime { get; set; } = (float)FrameSeconds;
 
         public static float timeScale
@@ -35,14 +32,12 @@ namespace UnityEngine
             deltaTime = (float)scaled;
             unscaledDeltaTime = (float)FrameSeconds;
             s_Time += scaled;
-            s_Unscaled += FrameSeconds;
         }
 
         internal static void Reset()
         {
             frameCount = 0;
             s_Time = 0;
-            s_Unscaled = 0;
             s_TimeScale = 1f;
             deltaTime = (float)FrameSeconds;
             unscaledDeltaTime = (float)FrameSeconds;
@@ -52,15 +47,9 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
+        LinuxPlayer = 13
     }
 
     public static class Application

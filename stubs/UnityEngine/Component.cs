@@ -28,20 +28,8 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
-
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
 
         // Graphics need a RectTransform (adding one turns the plain Transform into one).
         internal virtual bool NeedsRectTransform { get { return false; } }
@@ -70,11 +58,6 @@ namespace UnityEngine
                     Engine.UpdateLive(mb);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && !m_Destroyed && !ReferenceEquals(m_GameObject, null) && m_GameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -84,12 +67,6 @@ namespace UnityEngine
         internal bool m_Live;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
-
-        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
 
         public static void print(object message) { Console.WriteLine(Debug.Format(message)); }
     }

@@ -26,7 +26,6 @@ namespace UnityEngine
         bool m_Done;
 
         public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0f; } }
 
         internal void Complete() { m_Done = true; }
     }
@@ -163,23 +162,6 @@ namespace UnityEngine
             c.m_Done = true;
             if (c.m_Nested != null && !c.m_Nested.m_Done)
                 Stop(c.m_Nested);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            if (routine == null)
-                return;
-            foreach (Coroutine c in s_Coroutines.ToArray())
-            {
-                if (!c.m_Done && ReferenceEquals(c.m_Owner, owner) && c.m_Routine == routine)
-                    Stop(c);
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.m_Owner, owner) && !routine.m_Done)
-                Stop(routine);
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

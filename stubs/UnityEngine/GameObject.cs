@@ -21,8 +21,6 @@ namespace UnityEngine
         int m_Layer;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -57,8 +55,6 @@ namespace UnityEngine
             get { return m_Tag; }
             set { m_Tag = value ?? "Untagged"; }
         }
-
-        public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -98,16 +94,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                    return c;
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -126,15 +112,6 @@ namespace UnityEngine
             List<T> found = new List<T>();
             CollectInChildren(this, includeInactive, found, true);
             return found.Count > 0 ? found[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(this, includeInactive, found, false);
-            return found.ToArray();
         }
 
         static bool CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found, bool firstOnly)
@@ -158,19 +135,6 @@ namespace UnityEngine
             return false;
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy)
-                    continue;
-                T c = t.m_GameObject.GetComponent<T>();
-                if (c != null)
-                    return c;
-            }
-            return default(T);
-        }
-
         internal T GetComponentInParentRaw<T>() where T : Component
         {
             for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
@@ -185,10 +149,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
 
         public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType); }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

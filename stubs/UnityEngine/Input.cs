@@ -10,8 +10,7 @@ namespace UnityEngine
         Began = 0,
         Moved = 1,
         Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch
@@ -29,21 +28,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
-        N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Mouse0 = 323
+        G = 103
     }
 
     public static class Input
@@ -74,9 +59,6 @@ namespace UnityEngine
             s_ButtonEvents.Enqueue(down);
         }
 
-        /// <summary>Host: the key is down during the next frame only.</summary>
-        public static void PressKey(KeyCode key) { s_PendingKeys.Add(key); }
-
         public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
@@ -93,7 +75,6 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_FrameKeys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_FrameKeys.Contains(key); }
 
         internal static void BeginFrame()
         {
@@ -140,19 +121,7 @@ namespace UnityEngine
 
     public enum TouchScreenKeyboardType
     {
-        Default = 0,
-        ASCIICapable = 1,
-        NumbersAndPunctuation = 2,
-        URL = 3,
-        NumberPad = 4,
-        PhonePad = 5,
-        NamePhonePad = 6,
-        EmailAddress = 7,
-        NintendoNetworkAccount = 8,
-        Social = 9,
-        Search = 10,
-        DecimalPad = 11,
-        OneTimeCode = 12
+        Social = 9
     }
 
     public class TouchScreenKeyboard
@@ -161,7 +130,6 @@ namespace UnityEngine
         {
             Visible = 0,
             Done = 1,
-            Canceled = 2,
             LostFocus = 3
         }
 
@@ -169,37 +137,18 @@ namespace UnityEngine
 
         string m_Text;
         Status m_Status = Status.Visible;
-        readonly TouchScreenKeyboardType m_Type;
 
-        TouchScreenKeyboard(string text, TouchScreenKeyboardType type)
+        TouchScreenKeyboard(string text)
         {
             m_Text = text ?? "";
-            m_Type = type;
         }
-
-        public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {
             if (s_Open != null && s_Open.m_Status == Status.Visible)
                 s_Open.m_Status = Status.LostFocus;
-            s_Open = new TouchScreenKeyboard(text, keyboardType);
+            s_Open = new TouchScreenKeyboard(text);
             return s_Open;
-        }
-
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection)
-        {
-            return Open(text, keyboardType);
-        }
-
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline)
-        {
-            return Open(text, keyboardType);
-        }
-
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
-        {
-            return Open(text, keyboardType);
         }
 
         /// <summary>Host: the player finishes the open keyboard with this text (Done).</summary>
@@ -221,24 +170,7 @@ namespace UnityEngine
             set { m_Text = value ?? ""; }
         }
 
-        public bool active
-        {
-            get { return m_Status == Status.Visible; }
-            set
-            {
-                if (!value && m_Status == Status.Visible)
-                {
-                    m_Status = Status.LostFocus;
-                    if (s_Open == this)
-                        s_Open = null;
-                }
-            }
-        }
-
-        public bool done { get { return m_Status != Status.Visible; } }
-        public bool wasCanceled { get { return m_Status == Status.Canceled; } }
         public Status status { get { return m_Status; } }
-        public TouchScreenKeyboardType type { get { return m_Type; } }
 
         internal static void Reset() { s_Open = null; }
     }

@@ -1,7 +1,6 @@
 // Plain stand-in for the Unity engine (which can't run here): UnityEngine.Object, the root of every engine
 // object, with Unity's null semantics (a destroyed object compares equal to null) and its static helpers.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,8 +25,6 @@ namespace UnityEngine
 
         internal virtual string GetName() { return m_Name; }
         internal virtual void SetName(string value) { m_Name = value ?? ""; }
-
-        public int GetInstanceID() { return m_InstanceId; }
 
         // A copy of a plain asset (Material, Texture2D, Sprite ...) for Instantiate.
         internal virtual Object CloneAsset()
@@ -90,14 +87,6 @@ namespace UnityEngine
             foreach (Object o in Engine.FindObjects(type, true))
                 return o;
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (Object o in Engine.FindObjects(typeof(T), false))
-                found.Add((T)o);
-            return found.ToArray();
         }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         Force = 0,
         Impulse = 1,
-        VelocityChange = 2,
         Acceleration = 5
     }
 
@@ -44,7 +43,7 @@ namespace UnityEngine
             }
             if (ReferenceEquals(best, null))
                 return false;
-            hitInfo = new RaycastHit(best, ray.GetPoint(bestDistance), bestDistance);
+            hitInfo = new RaycastHit(best);
             return true;
         }
 
@@ -54,21 +53,14 @@ namespace UnityEngine
     public struct RaycastHit
     {
         Collider m_Collider;
-        Vector3 m_Point;
-        float m_Distance;
 
-        internal RaycastHit(Collider collider, Vector3 point, float distance)
+        internal RaycastHit(Collider collider)
         {
             m_Collider = collider;
-            m_Point = point;
-            m_Distance = distance;
         }
 
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return ReferenceEquals(m_Collider, null) ? null : m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return ReferenceEquals(m_Collider, null) ? null : m_Collider.attachedRigidbody; } }
-        public Vector3 point { get { return m_Point; } }
-        public float distance { get { return m_Distance; } }
     }
 
     public class Rigidbody : Component
@@ -76,8 +68,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public bool freezeRotation { get; set; }
@@ -105,7 +95,6 @@ namespace UnityEngine
             {
                 case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
                 case ForceMode.Impulse: return f / m;
-                case ForceMode.VelocityChange: return f;
                 default: return f / m * Time.fixedDeltaTime;
             }
         }
@@ -121,11 +110,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return ReferenceEquals(m_GameObject, null) ? null : m_GameObject.GetComponentInParentRaw<Rigidbody>(); }
-        }
 
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.one; } }
@@ -173,7 +157,6 @@ namespace UnityEngine
         public GameObject gameObject { get; private set; }
         public Collider collider { get; private set; }
         public Rigidbody rigidbody { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
         public Vector3 relativeVelocity { get; private set; }
         public Vector3 impulse { get { return Vector3.zero; } }
     }

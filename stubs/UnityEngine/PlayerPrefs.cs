@@ -14,7 +14,7 @@ namespace UnityEngine
 
         sealed class Entry
         {
-            public char Type;   // 'i' int, 'f' float, 's' string
+            public char Type;   // 'i' int, 's' string
             public string Value;
         }
 
@@ -31,16 +31,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Entry e = Find(key, 'f');
-            return e == null ? defaultValue : float.Parse(e.Value, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
-
         public static string GetString(string key) { return GetString(key, ""); }
 
         public static string GetString(string key, string defaultValue)
@@ -50,32 +40,6 @@ namespace UnityEngine
         }
 
         public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
-
-        public static bool HasKey(string key)
-        {
-            Load();
-            return key != null && s_Entries.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Load();
-            if (key != null && s_Entries.Remove(key))
-                Write();
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            s_Entries.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
-            Load();
-            Write();
-        }
 
         // Forget the cached values: the next access reads the file again.
         internal static void Invalidate()

@@ -175,12 +175,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
 
-        public float GetFloat(string name)
-        {
-            float f;
-            return m_Floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
         internal override Object CloneAsset() { return new Material(this); }
     }
 
@@ -188,19 +182,12 @@ namespace UnityEngine
     {
         internal int m_Width;
         internal int m_Height;
-
-        public int width { get { return m_Width; } }
-        public int height { get { return m_Height; } }
     }
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7
+        RGBA32 = 4
     }
 
     public sealed class Texture2D : Texture
@@ -253,7 +240,6 @@ namespace UnityEngine
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
 
     // PNG writing and header reading for the blank images (zlib from System.IO.Compression, CRC-32 here).

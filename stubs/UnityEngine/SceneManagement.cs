@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { m_Name = name; }
 
         public string name { get { return m_Name ?? ""; } }
-
-        public bool IsValid() { return !string.IsNullOrEmpty(m_Name); }
     }
 
     public static class SceneManager
