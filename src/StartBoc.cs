@@ -12,6 +12,8 @@ public class StartBoc : MonoBehaviour
     private bool m_Started = false;
     float m_RotationSpeed = -250f;
     float m_RotX;
+    float m_RotY;
+    float m_RotZ;
     float m_PosZ;
     bool m_IsGameStarted;
 
@@ -25,8 +27,8 @@ public class StartBoc : MonoBehaviour
 	void Start ()
     {
         m_RigidBody = GetComponent<Rigidbody>();
-        // Reads the quaternion x component, not an Euler angle, as the starting value.
-        m_RotX = transform.rotation.x;
+        // The starting pitch in degrees.
+        m_RotX = transform.rotation.eulerAngles.x;
 	}
 	
 	// Update is called once per frame
@@ -35,11 +37,11 @@ public class StartBoc : MonoBehaviour
         if(m_Started)
         {
             // Moves 3 units per second along z while spinning at m_RotationSpeed degrees per
-            // second.
+            // second, keeping the yaw and roll the pour started with.
             m_PosZ += (Time.deltaTime*3f);
             m_RotX += Time.deltaTime * m_RotationSpeed;
             transform.position = new Vector3(transform.position.x, transform.position.y, m_PosZ);
-            transform.rotation = Quaternion.Euler(m_RotX,transform.rotation.y,transform.rotation.z);
+            transform.rotation = Quaternion.Euler(m_RotX,m_RotY,m_RotZ);
         }
     }
 
@@ -50,6 +52,8 @@ public class StartBoc : MonoBehaviour
         m_RigidBody.isKinematic = false;
         m_Started = true;
         m_PosZ = transform.position.z;
+        m_RotY = transform.rotation.eulerAngles.y;
+        m_RotZ = transform.rotation.eulerAngles.z;
         StartCoroutine(DisableCollision());
     }
 

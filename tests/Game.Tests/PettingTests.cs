@@ -98,6 +98,20 @@ public class PettingTests : GameTest
     }
 
     [Fact]
+    public void TheStartBoxTipsOverItsPitchAndKeepsItsYawAndRoll()
+    {
+        Start("cat", "wait 1");
+        Transform box = GameHost.Find("PettingStartBox").transform;
+        box.rotation = Quaternion.Euler(0f, 30f, 20f);
+        Run("touch 200 900", "move 200 600", "release", "wait 1");
+        // What is left once the yaw and the roll are taken off is a turn about x alone.
+        Quaternion pitch = Quaternion.Inverse(Quaternion.Euler(0f, 30f, 0f)) * box.rotation * Quaternion.Inverse(Quaternion.Euler(0f, 0f, 20f));
+        Assert.True(Mathf.Abs(pitch.x) > 0.5f);
+        Assert.InRange(pitch.y, -0.01f, 0.01f);
+        Assert.InRange(pitch.z, -0.01f, 0.01f);
+    }
+
+    [Fact]
     public void APLevelsUpAtTheListsAmountsAndStopsAtTheHeartSlots()
     {
         // Level 2 has 3 heart slots; two hearts are full (100 + 150) and 191 of the third's 200.
