@@ -31,9 +31,10 @@ public class FollowMouse : MonoBehaviour
     void Update()
     {
         Vector3 mousePosition;
-        if (CGameManager.m_IsMobile)
+        // GetTouch(0) throws when there is no touch, so a frame with no finger down takes the
+        // pointer's last position.
+        if (CGameManager.m_IsMobile && Input.touchCount > 0)
         {
-            // GetTouch(0) throws when there is no touch, so this needs a finger down on mobile.
             mousePosition = Input.GetTouch(0).position;
         }
         else
@@ -47,7 +48,7 @@ public class FollowMouse : MonoBehaviour
 
     void DetectTouchPressure()
     {
-        if(Input.touchPressureSupported)
+        if(Input.touchPressureSupported && Input.touchCount > 0)
         {
             m_TouchPressure = Input.GetTouch(0).pressure;
         }
