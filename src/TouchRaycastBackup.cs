@@ -234,9 +234,9 @@ public class TouchRaycastBackup : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // On mobile it only arms when no touch is counted yet; on other platforms it always
-            // arms.
-            if (Input.touchCount < 1)
+            // On mobile it only arms once the pressing touch is counted; on other platforms it
+            // always arms.
+            if (Input.touchCount > 0)
             {
                 m_MouseDown = true;
             }
