@@ -208,6 +208,12 @@ public class TouchRaycastFeedFood : MonoBehaviour {
                     }
                 }
             }
+            // A ray that hits no collider has left the trigger too.
+            else if (m_IsEating) {
+                m_IsEating = false;
+                m_Animator.SetBool("Eating", false);
+                m_Animator.SetBool("FinishEating", false);
+            }
         }
     }
 
