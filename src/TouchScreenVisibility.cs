@@ -112,8 +112,8 @@ public class TouchScreenVisibility : MonoBehaviour {
 	}
 	
 	private void EvaluateCursorVisibilityOnRelease(){
-		// Every release hides the sprite, including ones visible while idle, until the next
-		// visibility update.
-		m_Sprite.enabled = false;
+		// A release goes back to the idle state: only sprites without m_EnableOnTouch show, and
+		// none while the cursor is off.
+		m_Sprite.enabled = !m_IsCursorOff && !m_EnableOnTouch;
 	}
 }
