@@ -20,7 +20,7 @@ public class ScreenshotFunction : MonoBehaviour
 
     public void ScreenshotButton()
     {
-        m_CapturePath = Application.persistentDataPath + "/Machocat" + System.DateTime.Now.ToString("__yyyy-MM-dd-hh-mm-ss") + ".png";
+        m_CapturePath = Application.persistentDataPath + "/Machocat" + System.DateTime.Now.ToString("__yyyy-MM-dd-HH-mm-ss") + ".png";
         // The cropped PNG written at the end of TakeScreenshot goes to this same path.
         Application.CaptureScreenshot(m_CapturePath);
 
@@ -63,13 +63,15 @@ public class ScreenshotFunction : MonoBehaviour
 
         Texture2D tex = new Texture2D(width - deltaWidth, heightDivided, TextureFormat.RGB24, false);
         // Screen coordinates start at the bottom left, so the source begins 18% of the height up.
-        tex.ReadPixels(new Rect(deltaWidthHalf, height * .18f, width - (deltaWidthHalf), height * 1f), 0, 0);
+        tex.ReadPixels(new Rect(deltaWidthHalf, height * .18f, width - deltaWidth, heightDivided), 0, 0);
         tex.Apply();
 
         m_Image.enabled = true;
         m_Canvas.enabled = true;
         m_Cursor.SetActive(true);
 
+        // Frees the previous capture's texture before showing this one.
+        Destroy(m_Image.texture);
         m_Image.texture = tex;
 
         // Write the Image into File
