@@ -40,6 +40,7 @@ public class InventoryBoxShake : MonoBehaviour
         Animation animation = GetComponent<Animation>();
         animation.Play();
 
+        StopAllCoroutines();
         StartCoroutine(ChangeGravity(evt.m_DeltaAcceleration));
     }
 

@@ -68,6 +68,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
+
         public static void print(object message) { Console.WriteLine(Debug.Format(message)); }
     }
 }
