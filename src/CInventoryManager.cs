@@ -796,8 +796,8 @@ public class CInventoryManager : CSingleton<CInventoryManager>
     #region Scroll To Current Or Next Item
     public void SearchNextAvailableItem()
     {
-        //  Loop inventory set
-        int setLoopLimit = m_CurrentBtnSetIndex + m_InventoryList.Count;
+        //  Loop inventory set, one lap and back to the current set's start
+        int setLoopLimit = m_CurrentBtnSetIndex + m_InventoryList.Count + 1;
         int itemStartIndex = m_CurrentItemIndex + 1;
 
         for (int i = m_CurrentBtnSetIndex; i < setLoopLimit; i++)
@@ -838,8 +838,8 @@ public class CInventoryManager : CSingleton<CInventoryManager>
 
     public void SearchPreviousAvailableItem()
     {
-        //  Loop inventory set, one lap backwards
-        int setLoopLimit = m_CurrentBtnSetIndex - m_InventoryList.Count;  
+        //  Loop inventory set, one lap backwards and back to the current set's end
+        int setLoopLimit = m_CurrentBtnSetIndex - m_InventoryList.Count - 1;  
         int itemStartIndex = m_CurrentItemIndex - 1;
         int invtIndex = 0;
 
@@ -990,6 +990,7 @@ public class CInventoryManager : CSingleton<CInventoryManager>
     private void CPlayer_OnChangeInvtSetButtonClicked(ChangeInvtSetButtonClicked evt)
     {       
         m_CurrentInventoryIndex = (evt.m_SetButtonIndex);
+        m_CurrentBtnSetIndex = m_PreviousBtnSetIndex = m_CurrentInventoryIndex;
 
         for (int i = 0; i < m_UI_InvtSetGrp_List.Count; i++)
         {

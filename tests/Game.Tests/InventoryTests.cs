@@ -133,4 +133,25 @@ public class InventoryTests : GameTest
         Start("inventoryTest", toThirdSet);
         Assert.Contains("InvtItemName: SuperGenerator", Run("tap InventoryManager SearchPreviousAvailableItem", "wait 0.5", "show"));
     }
+
+    [Fact]
+    public void SearchesComeRoundToAnItemOnTheOtherSideInTheCurrentSet()
+    {
+        // Only the kitty set's Laser (item 2) owned: forward from item 5, back from item 0.
+        SavedPlayer(0, true, 0, 2, 1);
+        Start("inventoryTest", "wait 1", "touch 600 400", "move 200 400", "release", "wait 1");
+        Assert.Contains("InvtItemName: Laser", Run("tap InventoryManager SearchNextAvailableItem", "wait 0.5", "show"));
+        Run("touch 200 400", "move 600 400", "release", "wait 1");
+        Assert.Contains("InvtItemName: Laser", Run("tap InventoryManager SearchPreviousAvailableItem", "wait 0.5", "show"));
+    }
+
+    [Fact]
+    public void ASetChosenByItsButtonStaysChosenOnTheNextTouchAndSearch()
+    {
+        // The fruit set's Strawberry (item 0) and RedApple (item 1) owned, and the kitty set's Laser.
+        SavedPlayer(0, true, 0, 2, 1, 3, 0, 1, 3, 1, 1);
+        Start("inventoryTest", "wait 1", "tap InvtSetButton3 ChangeInvtSetButton", "wait 0.5", "touch 360 400", "release", "wait 1");
+        Assert.Equal(-1500f, GameHost.Find("InvtSetSlider").transform.localPosition.x);
+        Assert.Contains("InvtItemName: RedApple", Run("tap InventoryManager SearchNextAvailableItem", "wait 0.5", "show"));
+    }
 }
