@@ -71,7 +71,7 @@ namespace GameDataEditor
             var clone = new GDECosmeticBodyInventoryData(newKey); 
             // New list holding the same item objects, so edits to an item show in both
             // inventories.
-            clone.CosmeticBodyList = new List<GDECosmeticBodyData>(CosmeticBodyList);
+            clone.CosmeticBodyList = CosmeticBodyList == null ? null : new List<GDECosmeticBodyData>(CosmeticBodyList);
             clone.Set_CosmeticBodyList();
             return clone; 
         }
@@ -100,7 +100,7 @@ namespace GameDataEditor
             CosmeticBodyList = GDEDataManager.GetCustomList<GDECosmeticBodyData>(_key, CosmeticBodyListKey, CosmeticBodyList );
             // Resetting the key restores only the list. Each item is also reset so its own fields
             // return to defaults.
-            CosmeticBodyList.ForEach(x => x.ResetAll());
+            CosmeticBodyList?.ForEach(x => x.ResetAll());
         }
 
         public void ResetAll()

@@ -75,7 +75,7 @@ namespace GameDataEditor
             GDECosmeticFaceInventoryData( newKeyName );
 			// The new list still holds the same face objects, so editing an element through either
 			// copy changes both.
-			newCopy.CosmeticFaceList = new List<GDECosmeticFaceData>(CosmeticFaceList);
+			newCopy.CosmeticFaceList = CosmeticFaceList == null ? null : new List<GDECosmeticFaceData>(CosmeticFaceList);
 			newCopy.Set_CosmeticFaceList();
             return newCopy;
         }

@@ -72,7 +72,7 @@ namespace GameDataEditor
             string newKey = Guid.NewGuid().ToString();
             GDECosmeticHeadInventoryData newGDE = new GDECosmeticHeadInventoryData(newKey)
             {
-                CosmeticHeadList = new List<GDECosmeticHeadData>(this.CosmeticHeadList),
+                CosmeticHeadList = this.CosmeticHeadList == null ? null : new List<GDECosmeticHeadData>(this.CosmeticHeadList),
             };
             newGDE.Set_CosmeticHeadList();
             return newGDE;
@@ -104,7 +104,7 @@ namespace GameDataEditor
             CosmeticHeadList = GDEDataManager.GetCustomList<GDECosmeticHeadData>(_key, CosmeticHeadListKey, CosmeticHeadList);
             // Each element's ResetAll runs as well, so every head returns to its defaults, not
             // only the list.
-            CosmeticHeadList.ForEach(x => x.ResetAll());
+            CosmeticHeadList?.ForEach(x => x.ResetAll());
         }
 
         public void ResetAll()

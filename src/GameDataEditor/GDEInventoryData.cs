@@ -94,7 +94,7 @@ namespace GameDataEditor
             GDEInventoryData newGDE = new GDEInventoryData(newKey)
             {
                 Name = this.Name,
-                ItemList = new List<GDEItemData>(this.ItemList),
+                ItemList = this.ItemList == null ? null : new List<GDEItemData>(this.ItemList),
             };
             // The copied list is written under the clone's new key.
             newGDE.Set_ItemList();
@@ -135,7 +135,7 @@ namespace GameDataEditor
             ItemList = GDEDataManager.GetCustomList<GDEItemData>(_key, ItemListKey, ItemList);
             // ResetAll runs on every item too, so item records return to their defaults along with
             // the list.
-            ItemList.ForEach(x => x.ResetAll());
+            ItemList?.ForEach(x => x.ResetAll());
         }
 
         public void ResetAll()

@@ -68,7 +68,7 @@ namespace GameDataEditor
             string newKey = Guid.NewGuid().ToString();
             GDEInventoryListData newGDE = new GDEInventoryListData(newKey)
             {
-                InventoryList = new List<GDEInventoryData>(this.InventoryList),
+                InventoryList = this.InventoryList == null ? null : new List<GDEInventoryData>(this.InventoryList),
             };
             newGDE.Set_InventoryList();
             return newGDE;
@@ -100,7 +100,7 @@ namespace GameDataEditor
             InventoryList = GDEDataManager.GetCustomList<GDEInventoryData>(_key, InventoryListKey, InventoryList);
             // Each inventory's ResetAll also resets its items, so the reset cascades through every
             // level.
-            InventoryList.ForEach(x => x.ResetAll());
+            InventoryList?.ForEach(x => x.ResetAll());
         }
 
         public void ResetAll()

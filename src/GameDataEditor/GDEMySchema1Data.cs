@@ -92,7 +92,7 @@ namespace GameDataEditor
             List< string > outList;
             outDict.TryGetStringList(objectListKey, out outList);
             GDEDataManager.SetStringList(myClone.Key, objectListKey, outList);
-            myClone.objectList = new List< GameObject>(this.objectList);
+            myClone.objectList = this.objectList == null ? null : new List< GameObject>(this.objectList);
             myClone.Set_objectList();
 
             return myClone;

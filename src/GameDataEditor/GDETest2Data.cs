@@ -77,7 +77,7 @@ namespace GameDataEditor
             };
             // The new list holds the same GDETestData objects, so changing an element through
             // either record changes both.
-            myClone.testlist = new List< GDETestData>(this.testlist);
+            myClone.testlist = this.testlist == null ? null : new List< GDETestData>(this.testlist);
             myClone.Set_testlist();
 
             return myClone;
@@ -106,7 +106,7 @@ namespace GameDataEditor
             // Saved data is laid over the default list read just above. Each element is then reset
             // so that nested records drop their own overrides too.
             testlist = GDEDataManager.GetCustomList< GDETestData >(_key, testlistKey, testlist);
-            testlist.ForEach(x => x.ResetAll());
+            testlist?.ForEach(x => x.ResetAll());
         }
 
 

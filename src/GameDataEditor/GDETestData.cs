@@ -86,7 +86,7 @@ namespace GameDataEditor
 			clone.test1 = test1;
 			// Copies the list so the clone and this record never share one; Set_test2 then stores
 			// it, since assigning the field alone does not.
-			clone.test2 = new List<float>(test2);			
+			clone.test2 = test2 == null ? null : new List<float>(test2);			
 			clone.Set_test2();
 			return clone;
 		}		

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GameDataEditor;
 using Xunit;
 
 public class DataTests : GameTest
@@ -52,5 +53,23 @@ public class DataTests : GameTest
         Assert.Equal("VR", CCosmeticInventoryData.m_CosmeticFaceList[12].m_Name);
         Assert.Equal("HeadPhone", CCosmeticInventoryData.m_CosmeticHeadList[12].m_Name);
         Assert.Equal("VRSuit", CCosmeticInventoryData.m_CosmeticBodyList[12].m_Name);
+    }
+
+    [Fact]
+    public void RecordsHoldingNoListCloneAndResetWithNoList()
+    {
+        CreatePlayerData();
+        // Keys the data file does not hold: neither the file nor a saved value gives them a list.
+        GDEInventoryData inventory = new GDEInventoryData("NoSuchInventory");
+        GDECosmeticHeadInventoryData heads = new GDECosmeticHeadInventoryData("NoSuchHeadInventory");
+
+        Assert.Null(inventory.ShallowClone().ItemList);
+        Assert.Empty(inventory.DeepClone().ItemList);
+        Assert.Null(heads.ShallowClone().CosmeticHeadList);
+        Assert.Empty(heads.DeepClone().CosmeticHeadList);
+        inventory.ResetAll();
+        heads.ResetAll();
+        Assert.Null(inventory.ItemList);
+        Assert.Null(heads.CosmeticHeadList);
     }
 }
