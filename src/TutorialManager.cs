@@ -343,9 +343,10 @@ public class TutorialManager : MonoBehaviour {
         if (m_TutorialIndex == 13) {
             m_DroppedItemAmount++;
 
-            // Step 13 needs three dropped items. Drops at step 16 are only counted, which cancels
-            // the pending check in DelayEvaluateNextTutorial.
+            // Step 13 needs three dropped items; the count then starts again for step 16. Drops at
+            // step 16 are only counted, which cancels the pending check in DelayEvaluateNextTutorial.
             if (m_DroppedItemAmount >= 3) {
+                m_DroppedItemAmount = 0;
                 EvaluateTutorialIndex();
             }
         }
