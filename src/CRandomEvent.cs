@@ -40,10 +40,12 @@ public class CRandomEvent : MonoBehaviour
 
 	void LoadData ()
 	{
-		// With no saved entry, the inspector chance is appended as the stored value. This only
-		// lands at m_EventIndex if slots are loaded in index order with no gaps.
+		// With no saved entry, the inspector chance is stored at m_EventIndex; the entries of slots
+		// not loaded yet are padded as unset (zero), whatever order the slots load in.
 		if (m_EventIndex >= CPlayerData.m_RandomEventChanceList.Count) {
 
+			while (CPlayerData.m_RandomEventChanceList.Count < m_EventIndex)
+				CPlayerData.m_RandomEventChanceList.Add (0);
 			CPlayerData.m_RandomEventChanceList.Add (m_EventTriggerChance);
 			return;
 		}
@@ -230,7 +232,7 @@ public class CRandomEvent : MonoBehaviour
 						return;
 	
 		// Each slot grows its chance on its own set of player actions. OnDisable must remove
-		// exactly what is added here, with the same early-out conditions.
+		// what is added here, even where an early-out condition has come true since.
 		if (m_EventIndex == 0) {
 
 			if (CPlayerData.BoxScaleLevel >= 5) {
@@ -305,9 +307,9 @@ public class CRandomEvent : MonoBehaviour
 		
 		if (m_EventIndex == 0) {
 
+			// The level may have reached 5 since OnEnable added the listeners; they go either way.
 			if (CPlayerData.BoxScaleLevel >= 5) {
 				ResetChance();
-				return;
 			}
 
 			CEventManager.RemoveListener<CEventPlayer_StopSlotMachine>(CPlayer_OnStopSlotMachine);
