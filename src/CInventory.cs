@@ -74,11 +74,11 @@ public class CItem
 
 	public void AddCurrentItemCount(int amount)
 	{
+		m_CurrentAmount += amount;
+
 		if(m_CurrentAmount > m_Amount)
 		{
 			m_CurrentAmount = m_Amount;
 		}
-
-		m_CurrentAmount += amount;
 	}
 }

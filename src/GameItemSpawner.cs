@@ -38,6 +38,7 @@ public class GameItemSpawner : MonoBehaviour
 			m_BoxItemList.Add(lastingFoodOne);
 			m_BoxItemList.Add(lastingFoodTwo);
 			m_BoxItemList.Add(lastingFoodThree);
+			m_HasSpawned = true;
 			SpawnItem();
 		}
 
@@ -90,7 +91,8 @@ public class GameItemSpawner : MonoBehaviour
 
     void CPlayer_OnLoadBoxItemList(CEventPlayer_LoadBoxItemListData evt)
     {
-        // Only the first load spawns, so repeated load events cannot duplicate box items.
+        // Only the first load spawns, and none after the starter food has spawned, so repeated
+        // load events cannot duplicate box items.
         if (m_HasSpawned)
         {
             return;
