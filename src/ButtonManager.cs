@@ -15,12 +15,13 @@ public class ButtonManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false and does nothing while a transition is already running.
+    /// Returns false and does nothing while a transition is already running, or while
+    /// CGameManager.CanChangeScene() refuses (the scene's first second).
     /// </summary>
     bool GoToSceneName(string sceneName)
     {
         //In transition ===> Cannot start another one
-        if (m_IsChangingScene)
+        if (m_IsChangingScene || !CGameManager.CanChangeScene())
         {
             return false;
         }
@@ -129,10 +130,6 @@ public class ButtonManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// If CGameManager.CanChangeScene() refuses, no load happens, yet m_IsChangingScene stays true
-    /// and further navigation from this object is blocked.
-    /// </summary>
     IEnumerator RestartSceneDelay(string sceneName)
     {
         if (CGameManager.CanChangeScene())

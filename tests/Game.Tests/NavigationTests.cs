@@ -59,6 +59,17 @@ public class NavigationTests : GameTest
     }
 
     [Fact]
+    public void ASceneButtonRefusedInTheFirstSecondKeepsTheMusicAndWorksOnceTheSecondHasPassed()
+    {
+        Start("cat", "wait 0.5", "tap Managers GoToCosmeticScene", "wait 1");
+        AudioSource[] sources = GameHost.Find("SoundManager").GetComponents<AudioSource>();
+        Assert.True(sources[sources.Length - 1].isPlaying);
+
+        Assert.Contains("Save game", Run("tap Managers GoToCosmeticScene", "wait 2"));
+        Assert.Equal("cosmetic", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void TheCascadeMenuSlidesOnlyOnceTheTutorialIsFinishedAndClosesTheRoomBar()
     {
         Start("cat", "wait 2", "tap Menu ClickCascadeButton", "wait 0.1");
