@@ -78,7 +78,8 @@ public class DailyRewardScreen : MonoBehaviour
     public void CloseScreen()
     {
         CPlayerData.SetHasClaimedDailyReward(true);
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
         StartCoroutine(DelayCloseScreen());
     }
 
@@ -96,15 +97,17 @@ public class DailyRewardScreen : MonoBehaviour
         ResetAnimation();
         m_ScreenGrp.SetActive(false);
         m_BG.SetActive(false);
+        m_IsCloseScreen = false;
     }
 
     /// <summary>
-    /// Returns early either way, so calling it has no effect on CloseScreen.
+    /// True while the close animation runs, so a second close or claim is ignored.
     /// </summary>
-    void CheckIsClosingScreen()
+    bool CheckIsClosingScreen()
     {
         if (m_IsCloseScreen)
-            return;
+            return true;
+        return false;
     }
 
     /// <summary>
@@ -113,6 +116,8 @@ public class DailyRewardScreen : MonoBehaviour
     /// </summary>
     public void ClaimRewardButton()
     {
+        if (CheckIsClosingScreen())
+            return;
         SoundManager.PlayAudio("SFX_PresentOpen", 1, 1);
 
         CPlayerData.SetHasClaimedDailyReward(true);

@@ -74,6 +74,18 @@ public class RewardTests : GameTest
     }
 
     [Fact]
+    public void ASecondCollectWhileTheDailyRewardClosesGivesNothingMore()
+    {
+        SaveAfterTutorial();
+        TimePasses(Day);
+        Start("cat", "wait 2", "tap DailyRewardScreen ClaimRewardButton", "wait 0.1",
+            "tap DailyRewardScreen ClaimRewardButton", "wait 1");
+        Assert.Equal(500, CPlayerData.CoinAmount);
+        Assert.Equal(0, CPlayerData.GemAmount);
+        Assert.Equal(2, CPlayerData.m_CurrentRewardDay);
+    }
+
+    [Fact]
     public void EachDayHasItsRewardAndTheDayAdvances()
     {
         SaveAfterTutorial();
@@ -82,7 +94,7 @@ public class RewardTests : GameTest
         for (int day = 1; day <= 17; day++)
         {
             CPlayerData.m_CurrentRewardDay = day;
-            Run("tap DailyRewardScreen ClaimRewardButton", "wait 0.1");
+            Run("tap DailyRewardScreen ClaimRewardButton", "wait 0.6");
             Assert.Equal(day + 1, CPlayerData.m_CurrentRewardDay);
             if (day == 16)
                 Assert.True(Shown("PrizeCosmeticVRSuit"));
@@ -198,6 +210,19 @@ public class RewardTests : GameTest
         // The cat's frame takes the new size on the next load.
         Reload();
         Assert.Equal(0.7f, GameHost.Find("CatFrame").transform.localScale.x, 3);
+    }
+
+    [Fact]
+    public void ABoxUpgradePressedAgainWhileTheRandomEventClosesIsBoughtOnce()
+    {
+        SaveAfterTutorial();
+        Start("cat", "wait 1.5");
+        CPlayerData.m_RandomEventChanceList[0] = 100;
+        CEventManager.QueueEvent(new CEventPlayer_SetCoin(2000));
+        Reload();
+        Run("tap RandomEventScreen UpgradeBox_Heart", "wait 0.1", "tap RandomEventScreen UpgradeBox_Heart", "wait 1");
+        Assert.Equal(1, CPlayerData.BoxScaleLevel);
+        Assert.Equal(1500, CPlayerData.CoinAmount);
     }
 
     [Fact]
