@@ -127,7 +127,8 @@ public class RandomEventScreen : MonoBehaviour
 
     public void CloseScreen()
     {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
 
         StartCoroutine(DelayCloseScreen());
     }
@@ -143,6 +144,7 @@ public class RandomEventScreen : MonoBehaviour
         // Rewinds to the open pose so the next open starts from the beginning.
         ResetAnimation();
         MoveToOffScreen();
+        m_IsCloseScreen = false;
     }
 
     void MoveToOffScreen()
@@ -150,12 +152,13 @@ public class RandomEventScreen : MonoBehaviour
         transform.position = new Vector3(110f,0.88f,-1.5f);
     }
 
-    void CheckIsClosingScreen()
+    bool CheckIsClosingScreen()
     {
         if(m_IsCloseScreen)
         {
-            return;
+            return true;
         }
+        return false;
     }
 
     void OnBoughtItem()
@@ -178,7 +181,8 @@ public class RandomEventScreen : MonoBehaviour
 
     public void UpgradeBox_Heart()
     {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
 
         int currentBoxLevel = CPlayerData.BoxScaleLevel;
 
@@ -200,7 +204,8 @@ public class RandomEventScreen : MonoBehaviour
 
     public void UpgradeBox_Star()
     {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
 
         // Gem path prices and sets the next level: from level 2 this is level 3 at 75 gems.
         int currentBoxLevel = CPlayerData.BoxScaleLevel+1;
@@ -222,6 +227,9 @@ public class RandomEventScreen : MonoBehaviour
 
     public void GetFreeStar()
     {
+        if (CheckIsClosingScreen())
+            return;
+
         CEventManager.QueueEvent(new CEventPlayer_AddGem(5));
 
         CloseScreen();
@@ -231,6 +239,9 @@ public class RandomEventScreen : MonoBehaviour
 
     public void GetFreeHeart()
     {
+        if (CheckIsClosingScreen())
+            return;
+
         CEventManager.QueueEvent(new CEventPlayer_AddCoin(200));
 
         CloseScreen();
@@ -250,6 +261,9 @@ public class RandomEventScreen : MonoBehaviour
     /// </summary>
     public void BuyDiscountItem()
     {
+        if (CheckIsClosingScreen())
+            return;
+
         int price = m_ItemPrice;
 
         if(price <= 0)
