@@ -194,14 +194,14 @@ public class SlotMachine : MonoBehaviour {
 			Image starImage = itemBG.transform.GetChild(0).gameObject.GetComponent<Image>();
 			EvaluateStarColor(starImage, itemRarity);
 
-			// s_UI_ItemList only gains an entry when a prefab exists under Resources/Item, while
-			// m_UI_ItemGrpList gains one for every item.
+			// s_UI_ItemList gains an entry for every item, as m_UI_ItemGrpList does, even when no
+			// prefab exists under Resources/Item, so both lists keep the same indices.
+			s_UI_ItemList.Add(itemBG);
 			if(Resources.Load("Item/" + itemName) != null)
 			{
 				GameObject item = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
 				item.transform.parent = itemBG.transform;
 				item.transform.localPosition = Vector3.zero;
-				s_UI_ItemList.Add(itemBG);
 			}
 		}
 
@@ -223,12 +223,12 @@ public class SlotMachine : MonoBehaviour {
 				Image starImage = itemBG.transform.GetChild(0).gameObject.GetComponent<Image>();
 				EvaluateStarColor(starImage, itemRarity);
 
+				s_UI_ItemList.Add(itemBG);
 				if(Resources.Load("Item/" + itemName) != null)
 				{
 					GameObject item = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
 					item.transform.parent = itemBG.transform;
 					item.transform.localPosition = Vector3.zero;
-					s_UI_ItemList.Add(itemBG);
 				}
 			}
 		}

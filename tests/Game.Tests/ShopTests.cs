@@ -64,6 +64,29 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void StockItemsWithoutAModelLeaveNoSlotBehindWhenTheStripIsRebuilt()
+    {
+        SavedPlayer(1000);
+        Start("cat_slot", "wait 1");
+        // Two items of the stock have no model (no prefab under Resources/Item).
+        for (int i = 1; i <= 2; i++)
+        {
+            CItem item = CPlayerData.ShopItemList[i];
+            CPlayerData.ShopItemList[i] = new CItem
+            {
+                m_Name = "NoModel" + i, m_InventoryIndex = item.m_InventoryIndex, m_ItemIndex = item.m_ItemIndex, m_Rarity = item.m_Rarity
+            };
+        }
+        for (int roll = 0; roll < 2; roll++)
+        {
+            Run(m_Roll);
+            Run(m_Collect);
+        }
+        Assert.Equal(CPlayerData.ShopItemList.Count + 3, GameHost.Find("SlotFrame/SlotStrip").transform.childCount);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void EachRollCosts200MoreUntilTheStockSellsOutAndTheRestockAfter3MinutesStartsAgain()
     {
         SavedPlayer(8150);
