@@ -47,10 +47,10 @@ public class UI_InvtItem : MonoBehaviour {
 		else
 		{
 			m_CurrentScale = Mathf.Lerp(m_CurrentScale, m_MaximizedScale, Time.deltaTime * m_ScaleLerpSpeed);
-			m_CurrentPosZ = Mathf.Lerp(m_CurrentPosZ, 1, Time.deltaTime * m_PosLerpSpeed);
+			m_CurrentPosZ = Mathf.Lerp(m_CurrentPosZ, m_MaximizedPosZ, Time.deltaTime * m_PosLerpSpeed);
 
 			transform.localScale = new Vector3(m_CurrentScale, m_CurrentScale, m_CurrentScale);
-			transform.position = new Vector3(0, 1, m_CurrentPosZ);
+			transform.localPosition = new Vector3(m_InitPosX, 0, m_CurrentPosZ);
 		}
 	}
 

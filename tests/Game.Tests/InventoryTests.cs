@@ -71,6 +71,22 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
+    public void TheSelectedItemStepsForwardAtItsOwnSlot()
+    {
+        SavedPlayer(0, true, 0, 2, 1);
+        Start("inventoryTest", "wait 1");
+        string setName = "InventorySet_GRP_" + CPlayerData.InventoryList[0].m_Name;
+        Transform entry = Engine.AllLiveObjects.Single(go => go.name == setName).transform.GetChild(2);
+        float slotX = entry.localPosition.x;
+
+        Run("tap InventoryManager SearchNextAvailableItem");
+        Assert.Equal(slotX, entry.localPosition.x, 3);
+        Run("wait 1");
+        Assert.Equal(slotX, entry.localPosition.x, 3);
+        Assert.Equal(-0.75f, entry.localPosition.z, 2);
+    }
+
+    [Fact]
     public void DropsTakeFromTheItemsAtHandAndFallingOutOrClearingTheBoxGivesThemBack()
     {
         SavedPlayer(0, true, 0, 2, 3);
