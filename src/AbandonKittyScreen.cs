@@ -37,7 +37,8 @@ public class AbandonKittyScreen : MonoBehaviour {
     }
 
     public void CloseScreen() {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
         StartCoroutine(DelayCloseScreen());
     }
 
@@ -51,11 +52,13 @@ public class AbandonKittyScreen : MonoBehaviour {
         // Rewinds to the first frame so the next open starts from the closed pose.
         ResetAnimation();
         m_ScreenGrp.SetActive(false);
+        m_IsCloseScreen = false;
     }
 
-    private void CheckIsClosingScreen() {
+    private bool CheckIsClosingScreen() {
         if (m_IsCloseScreen)
-            return;
+            return true;
+        return false;
     }
 
     public void AbandonCatButton() {

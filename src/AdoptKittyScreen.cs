@@ -62,7 +62,8 @@ public class AdoptKittyScreen : MonoBehaviour {
     }
 
     public void CloseScreen() {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
         StartCoroutine(DelayCloseScreen());
     }
 
@@ -75,11 +76,13 @@ public class AdoptKittyScreen : MonoBehaviour {
         yield return new WaitForSeconds(0.4f);
         ResetAnimation();
         m_ScreenGrp.SetActive(false);
+        m_IsCloseScreen = false;
     }
 
-    private void CheckIsClosingScreen() {
+    private bool CheckIsClosingScreen() {
         if (m_IsCloseScreen)
-            return;
+            return true;
+        return false;
     }
 
     public void AdoptCatButton() {

@@ -141,7 +141,8 @@ public class CrossPromotion : MonoBehaviour {
 	
 	public void CloseScreen(){
 		
-		CheckIsClosingScreen();
+		if(CheckIsClosingScreen())
+			return;
 		StartCoroutine(DelayCloseScreen());
 		m_IsScreenOpen = false;
 		CPlayerData.m_HasShownCrossPromo = true;
@@ -160,12 +161,13 @@ public class CrossPromotion : MonoBehaviour {
 		m_ScreenGrp.SetActive(false);
 	}
 	
-	private void CheckIsClosingScreen()
+	private bool CheckIsClosingScreen()
 	{
 		if(m_IsCloseScreen == true)
 		{
 			
-			return;
+			return true;
 		}
+		return false;
 	}
 }

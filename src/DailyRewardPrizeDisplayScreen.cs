@@ -35,6 +35,8 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 	public int m_CosmeticGrpIndex;
 	public int m_CosmeticItemIndex;
 
+	private GameObject m_TempItem;
+
 	private void Reset(){
 		//Update position
 		transform.position = new Vector3(0,0.88f,-1.5f);
@@ -46,6 +48,10 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 		
 			m_PrizeItemGrp[i].SetActive(false);
 		}
+
+		// The item model spawned for the previous rare or legendary prize goes.
+		if(m_TempItem != null)
+			Destroy(m_TempItem);
 
 	}
 
@@ -67,7 +73,8 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 	
 	public void CloseScreen(){
 		
-		CheckIsClosingScreen();
+		if(CheckIsClosingScreen())
+			return;
 		StartCoroutine(DelayCloseScreen());
 	}
 	
@@ -81,16 +88,17 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 		ResetAnimation();
 
 		m_ScreenGrp.SetActive(false);
-		
+		m_IsCloseScreen = false;
 	}
 	
-	private void CheckIsClosingScreen()
+	private bool CheckIsClosingScreen()
 	{
 		if(m_IsCloseScreen == true)
 		{
 			
-			return;
+			return true;
 		}
+		return false;
 	}
 
 	public void WatchAdButton(){
@@ -149,7 +157,7 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 
 			string itemName = CPlayerData.InventoryList[index01].m_ItemList[index02].m_Name;
 			// Item prefabs load from Resources/Item by name from player inventory data.
-			GameObject m_TempItem = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
+			m_TempItem = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
 			
 			// Parents the spawned item under the rare group, centres it and scales it by 300 to
 			// suit that group's scale.
@@ -161,7 +169,7 @@ public class DailyRewardPrizeDisplayScreen : MonoBehaviour {
 		else if(grpIndex == 4){
 			
 			string itemName = CPlayerData.InventoryList[index01].m_ItemList[index02].m_Name;
-			GameObject m_TempItem = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
+			m_TempItem = Instantiate(Resources.Load("Item/" + itemName)) as GameObject;
 			
 			m_TempItem.transform.parent = m_LegendaryItemGrp.transform;
 			m_TempItem.transform.localPosition = Vector3.zero;

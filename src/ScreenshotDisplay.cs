@@ -75,7 +75,7 @@ public class ScreenshotDisplay : MonoBehaviour
 
     public void CloseScreen()
     {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen()) { return; }
         StartCoroutine(DelayCloseScreen());
         m_IsScreenOpen = false;
         // DailyRewardTimer clears this again when the daily wait expires.
@@ -91,11 +91,13 @@ public class ScreenshotDisplay : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         ResetAnimation();
         m_ScreenGrp.SetActive(false);
+        m_IsCloseScreen = false;
     }
 
-    private void CheckIsClosingScreen()
+    private bool CheckIsClosingScreen()
     {
-        if (m_IsCloseScreen) { return; }
+        if (m_IsCloseScreen) { return true; }
+        return false;
     }
 
     private void OnEnable()

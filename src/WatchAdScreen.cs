@@ -46,7 +46,8 @@ public class WatchAdScreen : MonoBehaviour
 
     public void CloseScreen()
     {
-        CheckIsClosingScreen();
+        if (CheckIsClosingScreen())
+            return;
         StartCoroutine(DelayCloseScreen());
     }
 
@@ -61,12 +62,14 @@ public class WatchAdScreen : MonoBehaviour
         ResetAnimation();
 
         m_ScreenGrp.SetActive(false);
+        m_IsCloseScreen = false;
     }
 
-    void CheckIsClosingScreen()
+    bool CheckIsClosingScreen()
     {
         if (m_IsCloseScreen == true)
-            return;
+            return true;
+        return false;
     }
 
 
