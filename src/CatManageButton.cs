@@ -175,7 +175,7 @@ public class CatManageButton : MonoBehaviour
     {
         m_SwapCancelBtn.SetActive(true);
 
-        m_PlaceBtn2.SetActive(false);
+        m_PlaceBtn.SetActive(false);
         m_PlaceBtn2.SetActive(false);
 
         m_AdoptBtn.SetActive(false);

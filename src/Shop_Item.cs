@@ -46,7 +46,7 @@ public class Shop_Item : MonoBehaviour
 		else
 		{
 			m_CurrentScale = Mathf.Lerp(m_CurrentScale, m_MaximizedScale, Time.deltaTime * m_ScaleLerpSpeed);
-			m_CurrentPosZ = Mathf.Lerp(m_CurrentPosZ, 1f, Time.deltaTime * m_PosLerpSpeed);
+			m_CurrentPosZ = Mathf.Lerp(m_CurrentPosZ, m_MaximizedPosZ, Time.deltaTime * m_PosLerpSpeed);
 
 			transform.localScale = new Vector3(m_CurrentScale, m_CurrentScale, m_CurrentScale);
 			transform.localPosition = new Vector3(m_InitPosX, m_InitPosY, m_CurrentPosZ);

@@ -40,6 +40,8 @@ public class TransitionMiniGame : MonoBehaviour {
 				HideAllCatIcon();
 				m_CatIconIndex = 0;
 				m_CorrectTimingPressAmount = 0;
+				m_IsCorrectTimePressed = false;
+				m_HasPressed = false;
 				return;
 			}
 

@@ -44,8 +44,8 @@ public class TransitionScreen : MonoBehaviour {
         // component.
         if (!m_HasFinishTransition && m_IsChangingScene) {
             m_TransitionScale += Time.deltaTime * m_ScaleSpeed;
-            if (m_TransitionScale < 0f) {
-                m_TransitionScale = 0f;
+            if (m_TransitionScale > 1f) {
+                m_TransitionScale = 1f;
             }
 
             m_TransitionScreen.transform.localScale = new Vector3(m_TransitionScale, m_TransitionScale);
