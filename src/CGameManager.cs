@@ -133,8 +133,8 @@ public class CGameManager : CSingleton<CGameManager> {
         else
         {
             print("Create new save data");
-            // When no save loads, a fresh one is written right away.
-            CSaveLoad.Save();
+            // When no save loads, a fresh one is written right away from the current data.
+            CSaveLoad.m_SavedGame.SaveGameData();
         }
     }
 

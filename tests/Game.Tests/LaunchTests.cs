@@ -30,6 +30,16 @@ public class LaunchTests : GameTest
     }
 
     [Fact]
+    public void AFirstLaunchLeftInItsFirstSecondLeavesASaveTheNextLaunchLoads()
+    {
+        Start("cat", "wait 0.5");
+        string next = Start("cat", "wait 2", "show");
+        Assert.Contains("Load save data", next);
+        Assert.Contains("CatName: Macho Cat", next);
+        Assert.DoesNotContain("Exception", next);
+    }
+
+    [Fact]
     public void SaveInTheFirstSecondOfASceneIsSkipped()
     {
         Start("cat", "wait 0.5");
