@@ -431,10 +431,9 @@ public class CGameMode_Karate : CSingleton<CGameMode_Karate>
 	}
 	void CPlayer_OnTouchScreen(CEventPlayer_TouchScreen evt)
 	{
-		// Any touch also starts the timer, not only a swipe. This sets the flag directly, so the
-		// game-started event that StartGame queues is not sent and a later swipe will not send it
-		// either.
-		m_IsGameStarted = true;
+		// Any touch also starts the timer, not only a swipe, and queues the game-started event
+		// once through StartGame.
+		StartGame();
 	}
 	#endregion
 }

@@ -70,7 +70,8 @@ public class MiniGameTests : GameTest
     public void KarateTenBreaksStoreTheBestTimeAndReturn()
     {
         Assert.Contains("KarateBestTime: -", Start("MiniGame_Karate", "wait 1", "show"));
-        Run(Round(2f));
+        // The touch that starts the clock also tells the game's listeners that the game started.
+        Assert.Contains("Analytics: Player Started", Run(Round(2f)));
         Assert.Equal("cat", SceneManager.GetActiveScene().name);
 
         string shown = Start("MiniGame_Karate", "wait 1", "show");
