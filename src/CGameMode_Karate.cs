@@ -222,8 +222,9 @@ public class CGameMode_Karate : CSingleton<CGameMode_Karate>
 //Floor : 3,			Index : 7,
 //Floor : 3,			Index : 8,
 
+		// The saved current cat is the one SpawnCat spawns, so its data is the one loaded.
 		if (initLoad == true)
-			m_CurrentCatIndex = CPlayerData.CurrentRoomIndex * 3;
+			m_CurrentCatIndex = CPlayerData.CurrentCatIndex;
 
 		m_APTotal = m_CatDataList[m_CurrentCatIndex].m_TotalAP;
 		m_EXPTotal = m_CatDataList[m_CurrentCatIndex].m_Exp;
