@@ -128,14 +128,14 @@ public class CGameMode : CSingleton<CGameMode> {
     #region CatData
 
     /// <summary>
-    /// Whatever CatIndex is passed, the first entry is removed, and this is refused when only one
-    /// entry remains.
+    /// The entry at CatIndex is replaced by an empty one, and this is refused when only one entry
+    /// remains.
     /// </summary>
     public void DeleteCatData(int CatIndex) {
         if (m_CatDataList.Count > 1) {
             print("Delete Cat Data: " + CatIndex);
-            // Removing an entry shifts every later index down by one.
-            m_CatDataList.RemoveAt(0);
+            // The slot is emptied in place, so every other cat keeps its index and room slot.
+            m_CatDataList[CatIndex] = new CatData();
             ChangeCatData(0);
         }
     }

@@ -128,6 +128,17 @@ public class CatManagementTests : GameTest
     }
 
     [Fact]
+    public void DeletingACatEmptiesOnlyItsOwnSlot()
+    {
+        StartWithCats(0, (1, "Mittens"), (2, "Tom"));
+        Run("tap GameMode DeleteCatData 1", "wait 1");
+        Assert.Equal("Macho Cat", CPlayerData.CatDataList[0].m_Name);
+        Assert.False(CPlayerData.CatDataList[1].m_IsCatExists);
+        Assert.Equal("Tom", CPlayerData.CatDataList[2].m_Name);
+        Assert.Equal(9, CPlayerData.CatDataList.Count);
+    }
+
+    [Fact]
     public void RenameSetsTheTypedNameOrTheDefaultAndSavesIt()
     {
         Start("cat", "wait 2");
