@@ -365,7 +365,7 @@ public class CGameMode : CSingleton<CGameMode> {
                 cat.transform.position = new Vector3(posX[i % 3], 0.1f, 0.303f);
                 cat.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
 
-                if (i == startIndex) {
+                if (changedData == false) {
                     cat.GetComponent<CatEnterExitMovement>().m_IsCurrentCat = true;
                 }
 
@@ -384,9 +384,9 @@ public class CGameMode : CSingleton<CGameMode> {
             }
         }
 
-        // This is set even when no cat spawned in startIndex, in which case it is whatever
-        // m_CatObjectGrp already held there.
-        CPlayerData.m_CurrentCatObject = m_CatObjectGrp[startIndex];
+        // The first cat spawned in the room is the current one. With no cat spawned this is
+        // whatever m_CatObjectGrp already held at startIndex.
+        CPlayerData.m_CurrentCatObject = m_CatObjectGrp[m_CurrentCatIndex];
     }
     #endregion
 

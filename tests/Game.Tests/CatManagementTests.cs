@@ -211,6 +211,8 @@ public class CatManagementTests : GameTest
         Assert.Contains("CatSlot1Name: Tom", shown);
         Assert.Contains("CatSlot2Name: Jerry", shown);
         Assert.Contains("CatName: Tom", shown);
+        // The room's first slot is empty: Tom, the first cat in it, is the current cat object.
+        Assert.Same(CatScene.m_GameMode.m_CatObjectGrp[4], CPlayerData.m_CurrentCatObject);
 
         Assert.Contains("CatName: Jerry", Run("tap GameMode ChangeCatDataButton 2", "wait 1", "show"));
         Assert.Equal(5, CPlayerData.CurrentCatIndex);
