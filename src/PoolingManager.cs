@@ -93,6 +93,27 @@ public class PoolingManager : CSingleton<PoolingManager>
 	/// </summary>
     void SpawnInitialPool()
     {
+        for (int i = 0; i < m_EndScreenCoinInitCount; i++)
+        {
+            objectInst = Instantiate(m_EndScreenCoinPrefab, m_DefaultPos, transform.rotation) as GameObject;
+            objectInst.SetActive(false);
+            m_EndScreenCoinList.Add(objectInst);
+        }
+
+        for (int i = 0; i < m_CoinInitCount; i++)
+        {
+            objectInst = Instantiate(m_CoinPrefab, m_DefaultPos, transform.rotation) as GameObject;
+            objectInst.SetActive(false);
+            m_CoinList.Add(objectInst);
+        }
+
+        for (int i = 0; i < m_CoinFXInitCount; i++)
+        {
+            objectInst = Instantiate(m_CoinFXPrefab, m_DefaultPos, transform.rotation) as GameObject;
+            objectInst.SetActive(false);
+            m_CoinFXList.Add(objectInst);
+        }
+
         for (int i = 0; i < m_GemInitCount; i++)
         {
             objectInst = Instantiate(m_GemPrefab, m_DefaultPos, transform.rotation) as GameObject;

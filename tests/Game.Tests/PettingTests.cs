@@ -183,4 +183,16 @@ public class PettingTests : GameTest
         Run("wait 20");
         Assert.Equal(1f, prop.GetPropValueMultiplier());
     }
+
+    [Fact]
+    public void APooledHeartCoinIsHandedOutAndCollectedWithATouch()
+    {
+        Start("cat", "wait 1.5");
+        GameObject coin = PoolingManager.ActivateObject(PoolObjectType.coin, new Vector3(0.5f, 1.2f, 0.5f), Quaternion.identity);
+        Assert.NotNull(coin);
+        int hearts = CPlayerData.CoinAmount;
+        Run("touch GameCoin(Clone)", "release", "wait 1.5");
+        Assert.Equal(hearts + 1, CPlayerData.CoinAmount);
+        Assert.False(coin.activeSelf);
+    }
 }
