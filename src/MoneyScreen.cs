@@ -40,6 +40,8 @@ public class MoneyScreen : MonoBehaviour
 			if(m_Amount < m_CoinEarnedAmount)
 			{
 				m_Timer = 0;
+				// The last step adds only what is left, so the total credited is the amount earned.
+				m_AddAmount = System.Math.Min(m_AddAmount, m_CoinEarnedAmount - m_Amount);
 				PoolingManager.ActivateObject(PoolObjectType.endScreenCoin, m_CoinSpawnPoint.transform.position, Quaternion.identity);
 
 				CEventManager.QueueEvent(new CEventPlayer_AddCoin(m_AddAmount));
