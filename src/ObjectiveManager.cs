@@ -101,10 +101,10 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
     {
         if (m_Level < m_MaxLevel)
         {
-            // Same index range as EvaluateObjectiveClear; the lists must hold at least (m_Level +
-            // 1) * 3 entries or the indexing throws.
+            // Same index range as EvaluateObjectiveClear, cut short at the end of the list when
+            // fewer achievements are defined.
             int i = m_Level * m_SetPerLevel;
-            for (int Index = i; Index < (i + m_SetPerLevel); Index++)
+            for (int Index = i; Index < (i + m_SetPerLevel) && Index < m_AchievementList.Count; Index++)
             {
                 //  Load objective cleared status
                 LoadObjectiveCleared(Index);
