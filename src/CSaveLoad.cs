@@ -52,8 +52,14 @@ public static class CSaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + m_FileName, FileMode.Open);
-            m_SavedGame = (CGameData)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                m_SavedGame = (CGameData)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             return true;
         }
         return false;
