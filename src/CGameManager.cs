@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -166,7 +167,7 @@ public class CGameManager : CSingleton<CGameManager> {
 
     public double DateTimeToUnixTimestamp(DateTime dateTime)
     {
-        return (dateTime - new DateTime(1970, 1, 1)).TotalSeconds;
+        return (dateTime.ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
     }
 
     void EvaluateTimePassed()
@@ -176,13 +177,13 @@ public class CGameManager : CSingleton<CGameManager> {
         {
             // Time spent away is the current time minus the stored time, in seconds. For example,
             // 1600 - 1000 = 600 seconds are added to every timer below.
-            m_TimePassed = m_CurrentTime - Convert.ToDouble(PlayerPrefs.GetString("SavedTime"));
+            m_TimePassed = m_CurrentTime - Convert.ToDouble(PlayerPrefs.GetString("SavedTime"), CultureInfo.InvariantCulture);
             
             if(PlayerPrefs.GetString("TotalTimePassed") != null && PlayerPrefs.GetString("TotalTimePassed") != string.Empty)
             {
                 // The stored total replaces the value in memory before the time spent away is
                 // added to it.
-                m_TotalTimePassed = Convert.ToDouble(PlayerPrefs.GetString("TotalTimePassed"));
+                m_TotalTimePassed = Convert.ToDouble(PlayerPrefs.GetString("TotalTimePassed"), CultureInfo.InvariantCulture);
                 
             }
             m_TotalTimePassed += m_TimePassed;
@@ -190,7 +191,7 @@ public class CGameManager : CSingleton<CGameManager> {
 
             if (PlayerPrefs.GetString("ShopTotalTimePassed") != null && PlayerPrefs.GetString("ShopTotalTimePassed") != string.Empty)
             {
-                m_ShopTotalTimePassed = Convert.ToDouble(PlayerPrefs.GetString("ShopTotalTimePassed"));
+                m_ShopTotalTimePassed = Convert.ToDouble(PlayerPrefs.GetString("ShopTotalTimePassed"), CultureInfo.InvariantCulture);
 
             }
             m_ShopTotalTimePassed += m_TimePassed;
@@ -223,9 +224,9 @@ public class CGameManager : CSingleton<CGameManager> {
             // The stored time marks when this save happened, so the next check measures time away
             // from here.
             m_CurrentTime = DateTimeToUnixTimestamp(DateTime.Now);
-            PlayerPrefs.SetString("SavedTime", m_CurrentTime.ToString());
-            PlayerPrefs.SetString("TotalTimePassed", m_TotalTimePassed.ToString());
-            PlayerPrefs.SetString("ShopTotalTimePassed", m_ShopTotalTimePassed.ToString());
+            PlayerPrefs.SetString("SavedTime", m_CurrentTime.ToString(CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString("TotalTimePassed", m_TotalTimePassed.ToString(CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString("ShopTotalTimePassed", m_ShopTotalTimePassed.ToString(CultureInfo.InvariantCulture));
         }
     }
 
