@@ -128,6 +128,17 @@ public class CatManagementTests : GameTest
     }
 
     [Fact]
+    public void DeletingACatEmptiesOnlyItsOwnSlot()
+    {
+        StartWithCats(0, (1, "Mittens"), (2, "Tom"));
+        Run("tap GameMode DeleteCatData 1", "wait 1");
+        Assert.Equal("Macho Cat", CPlayerData.CatDataList[0].m_Name);
+        Assert.False(CPlayerData.CatDataList[1].m_IsCatExists);
+        Assert.Equal("Tom", CPlayerData.CatDataList[2].m_Name);
+        Assert.Equal(9, CPlayerData.CatDataList.Count);
+    }
+
+    [Fact]
     public void RenameSetsTheTypedNameOrTheDefaultAndSavesIt()
     {
         Start("cat", "wait 2");
@@ -200,6 +211,8 @@ public class CatManagementTests : GameTest
         Assert.Contains("CatSlot1Name: Tom", shown);
         Assert.Contains("CatSlot2Name: Jerry", shown);
         Assert.Contains("CatName: Tom", shown);
+        // The room's first slot is empty: Tom, the first cat in it, is the current cat object.
+        Assert.Same(CatScene.m_GameMode.m_CatObjectGrp[4], CPlayerData.m_CurrentCatObject);
 
         Assert.Contains("CatName: Jerry", Run("tap GameMode ChangeCatDataButton 2", "wait 1", "show"));
         Assert.Equal(5, CPlayerData.CurrentCatIndex);
