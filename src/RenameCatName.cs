@@ -9,7 +9,7 @@ public class RenameCatName : MonoBehaviour
     {
         // Adds a listener on each click without removing first, so repeated clicks before input
         // returns can register more than once.
-        TouchKeyboardManager.StartInput(9);
+        TouchKeyboardManager.StartInput(TouchScreenKeyboardType.Social);
         CEventManager.AddListener<CEventPlayer_WaitForKeyboardInput>(CPlayer_OnWaitForKeyboardInput);
 
         MusicPlayer.SFX_UIOpen();
