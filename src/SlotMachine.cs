@@ -98,7 +98,7 @@ public class SlotMachine : MonoBehaviour {
 
 		int rng = UnityEngine.Random.Range(0, 10000);
 		List<CItem> tempCommonList = m_CommonItemList;
-		List<CItem> tempUncommonList = m_UncommonItemList;;
+		List<CItem> tempUncommonList = m_UncommonItemList;
 		List<CItem> tempRareList = m_RareItemList;
 		List<CItem> tempLegendaryList = m_LegendaryItemList;
 
@@ -168,7 +168,7 @@ public class SlotMachine : MonoBehaviour {
 
 	private void PropagateShopItem()
 	{
-		// Destory old item
+		// Destroy old item
 		for(int i = 0; i < s_UI_ItemList.Count; i++)
 		{
 			Destroy(s_UI_ItemList[i].gameObject);

@@ -10,11 +10,6 @@ public static class TouchKeyboardManager
     static TouchScreenKeyboard m_Keyboard;
     static TouchKeyboardWatcher m_Watcher;
 
-    public static void StartInput(int type)
-    {
-        StartInput((TouchScreenKeyboardType)type);
-    }
-
     public static void StartInput(TouchScreenKeyboardType type)
     {
         m_Keyboard = TouchScreenKeyboard.Open(string.Empty, type);
