@@ -43,11 +43,11 @@ public class CCoin : MonoBehaviour
 
     void OnEnable()
     {
-        int lhssomeFloat = Random.Range(100, 500);
-        m_Rigidbody.AddForce(Vector3.up * lhssomeFloat);
+        int randomForceUp = Random.Range(100, 500);
+        m_Rigidbody.AddForce(Vector3.up * randomForceUp);
 
-        int lhssomeDirectalFloat = Random.Range(-400, 400);
-        m_Rigidbody.AddForce(Vector3.right * lhssomeDirectalFloat);
+        int randomForceSideway = Random.Range(-400, 400);
+        m_Rigidbody.AddForce(Vector3.right * randomForceSideway);
         m_IsTouched = false;
         m_Timer = 0;
         m_Child.SetActive(true);

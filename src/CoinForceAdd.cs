@@ -23,11 +23,11 @@ public class CoinForceAdd : MonoBehaviour
     {
         m_Timer = 0;
         transform.rotation = Random.rotation;
-        float lhssomeFloat = Random.Range(200, 450);
-        float lhssomeDirectalFloat = Random.Range(-100, 100);
-        m_Rigidbody.AddTorque(Vector3.forward * -lhssomeFloat);
-        m_Rigidbody.AddForce(Vector3.right * lhssomeDirectalFloat);
-        m_Rigidbody.AddForce(Vector3.forward * -lhssomeFloat);
+        float randomForce = Random.Range(200, 450);
+        float randomForceSideway = Random.Range(-100, 100);
+        m_Rigidbody.AddTorque(Vector3.forward * -randomForce);
+        m_Rigidbody.AddForce(Vector3.right * randomForceSideway);
+        m_Rigidbody.AddForce(Vector3.forward * -randomForce);
         m_Rigidbody.AddForce(Vector3.up * 100);
     }// OnEnable()
 }// Coin Script
