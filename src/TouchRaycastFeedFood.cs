@@ -181,11 +181,11 @@ public class TouchRaycastFeedFood : MonoBehaviour {
 
         m_MouseCurrentPos = InputPosition;
 
-        float a = (m_MouseCurrentPos - m_MouseStartPos).magnitude;
+        float distance = (m_MouseCurrentPos - m_MouseStartPos).magnitude;
 
         // A magnitude is never negative, so this branch always runs and the raycast happens on
         // every evaluated frame.
-        if (a >= 0) {
+        if (distance >= 0) {
             m_MouseStartPos = m_MouseCurrentPos;
             ray = Camera.main.ScreenPointToRay(new Vector3(InputPosition.x, InputPosition.y, 0f));
 
