@@ -83,13 +83,13 @@ public class HeartPieceMotion : MonoBehaviour
 		m_EndPoint = CSingleton<CGameMode>.Instance.m_HeartSpawnEndPoint.transform.position;
 
 		float _rand = Random.Range(0, 100);
-		float _random = 1;
+		float _direction = 1;
 		if(_rand < 50)
-			_random = -1;
+			_direction = -1;
 		else
-			_random = 1;
+			_direction = 1;
 
-		m_ForceX  = Random.Range(0.1f, 1f) * _random;
+		m_ForceX  = Random.Range(0.1f, 1f) * _direction;
 		m_ForceY  = Random.Range(-1.5f, 0.5f);
 
 		m_AccelerationNormalized = Random.Range(1.5f, 2.5f);
