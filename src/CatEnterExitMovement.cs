@@ -270,7 +270,7 @@ public class CatEnterExitMovement : MonoBehaviour
             m_IsCurrentCat = false;
             m_Animator.SetInteger("Idle_Index", 0);
 
-            StartCoroutine(DelayEnablePuppetMappingWeight());
+            StartCoroutine(DelayEnablePuppetMaster());
             RandomizeStartPoint();
 
             // Walking
@@ -283,7 +283,7 @@ public class CatEnterExitMovement : MonoBehaviour
             m_IsCurrentCat = true;
             m_Animator.SetInteger("Idle_Index", 1);
 
-            StartCoroutine(DelayEnablePuppetMappingWeight());
+            StartCoroutine(DelayEnablePuppetMaster());
             SetLerpToRotation(m_CenterPoint);
 
             // Walking
@@ -291,7 +291,7 @@ public class CatEnterExitMovement : MonoBehaviour
         }
     }
 
-    IEnumerator DelayEnablePuppetMappingWeight()
+    IEnumerator DelayEnablePuppetMaster()
     {
         yield return new WaitForSeconds(0.5f);
         m_PuppetMaster.enabled = true;
