@@ -91,7 +91,7 @@ public class CameraMovement : MonoBehaviour {
 			m_CamBoundMinX = Mathf.Lerp (m_DefaultCamBoundMinX, -4f, 1 - (m_DeltaPosX / m_StartZoomDeltaPosX));
 			m_CamBoundMaxX = Mathf.Lerp (m_DefaultCamBoundMaxX, 4f, 1 - (m_DeltaPosX / m_StartZoomDeltaPosX));
 			
-		} else if (m_DeltaPosX > 3) {
+		} else if (m_DeltaPosX > m_StartZoomDeltaPosX) {
 			// Past 3 units t exceeds 1, which Mathf.Lerp clamps, so Z targets m_DefaultPosZ - 0.5
 			// and the bounds snap back to their defaults.
 			m_LerpToPosZ = Mathf.Lerp (m_ZoomInPosZ, m_DefaultPosZ - 0.5f, m_DeltaPosX / m_StartZoomDeltaPosX);
