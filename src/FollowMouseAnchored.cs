@@ -43,7 +43,7 @@ public class FollowMouseAnchored : MonoBehaviour {
             Vector3 posToCamera;
             if (CGameManager.m_IsMobile) {
                 // On mobile this reads touch 0 every frame; with no active touch GetTouch throws.
-                posToCamera = (Vector3)Input.GetTouch(0).position;
+                posToCamera = Input.GetTouch(0).position;
             }
             else {
                 posToCamera = Input.mousePosition;
