@@ -81,11 +81,10 @@ public bool EvaluateUnlocked()
         // Uses only the first property. For example, a value of 3 against a target of 8 gives
         // 37.5, which rounds up to " (38%)". It returns null at 0%, at 100% or more, and once
         // unlocked.
-        int percent = (int)Mathf.CeilToInt((mProps[0].GetValue() * 1.0f / mActivationValueList[0] * 1.0f) * 100);
+        int percent = Mathf.CeilToInt((mProps[0].GetValue() * 1.0f / mActivationValueList[0] * 1.0f) * 100);
         if (percent > 0 && percent < 100 && mUnlocked == false)
         {
-            string result = " (" + percent.ToString() + "%)";
-            return result;
+            return " (" + percent.ToString() + "%)";
         }
         return null;
     }

@@ -626,12 +626,12 @@ public class CCosmeticInventoryManager : CSingleton<CCosmeticInventoryManager>
                 {
                     // The requirement string is treated as an I2 Localization term and converted
                     // to its translated text.
-                    LocalizedString localizedRequirement = (LocalizedString)cosmeticUnlockRequirement;
+                    LocalizedString localizedRequirement = cosmeticUnlockRequirement;
                     m_UnlockConditionText.text = (string)localizedRequirement;
                 }
                 else
                 {
-                    LocalizedString localizedRequirement = (LocalizedString)cosmeticUnlockRequirement;
+                    LocalizedString localizedRequirement = cosmeticUnlockRequirement;
                     m_UnlockConditionText.text = (string)localizedRequirement + " (" + currentItemAmountObtained + "/" + maxItemAmount + ")";
                 }
                      

@@ -122,13 +122,11 @@ public class CRandomEvent : MonoBehaviour
 	/// </summary>
 	public int GetEventIndex()
 	{
-		int 	eventIndex 			= -1;
 		int 	randomChance 		= Random.Range (0, 100);
 		if (m_EventTriggerChance > randomChance) {
 			m_ChildGrp.SetActive(true);
 			ResetChance();
-			eventIndex = m_EventIndex;
-			return eventIndex;
+			return m_EventIndex;
 		}
 		return -1;
 	}

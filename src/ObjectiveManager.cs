@@ -182,8 +182,7 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
     //=====================
     public Property DefineProperty(string theName, int theInitialValue)
     {
-        Property p = new Property(theName, theInitialValue);
-        return p;
+        return new Property(theName, theInitialValue);
     }
 
 
