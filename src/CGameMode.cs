@@ -394,27 +394,27 @@ public class CGameMode : CSingleton<CGameMode> {
         // The decay period grows by 150 seconds for each entry in the cat list, then is randomised
         // within a 100 second window. With nine entries that gives 1550 to 1650 seconds before one
         // heart level is lost.
-        float max = CPlayerData.CatDataList.Count * 150;
-        m_TimePassRequiredToReduceAPLevel = Random.Range(200 + max, 300 + max);
-        float result = (float)(CGameManager.TotalTimePassed / m_TimePassRequiredToReduceAPLevel);
-        int showResult = Mathf.FloorToInt(result);
-        print("Reduce : " + showResult);
+        float extraTime = CPlayerData.CatDataList.Count * 150;
+        m_TimePassRequiredToReduceAPLevel = Random.Range(200 + extraTime, 300 + extraTime);
+        float periodsPassed = (float)(CGameManager.TotalTimePassed / m_TimePassRequiredToReduceAPLevel);
+        int levelsLost = Mathf.FloorToInt(periodsPassed);
+        print("Reduce : " + levelsLost);
         // Only whole periods are subtracted from TotalTimePassed, so the leftover time carries
         // over to the next load.
-        if (showResult > 0) {
-            CGameManager.TotalTimePassed -= (m_TimePassRequiredToReduceAPLevel * showResult);
+        if (levelsLost > 0) {
+            CGameManager.TotalTimePassed -= (m_TimePassRequiredToReduceAPLevel * levelsLost);
 
             for (int i = 0; i < m_CatDataList.Count; i++) {
                 // Decay hits every cat in the list, not only the current one. Each AP level is
                 // clamped to the range 0 to 10.
-                int finalResult = Mathf.Clamp(m_CatDataList[i].m_APLevel - showResult, 0, 10);
-                m_CatDataList[i].m_APLevel = finalResult;
-                m_CatDataList[i].SetAPLevel(finalResult);
+                int newAPLevel = Mathf.Clamp(m_CatDataList[i].m_APLevel - levelsLost, 0, 10);
+                m_CatDataList[i].m_APLevel = newAPLevel;
+                m_CatDataList[i].SetAPLevel(newAPLevel);
                 float addAP = 0;
 
                 // The total AP is rebuilt as the sum of the costs of the levels the cat still
                 // keeps. Any partial progress toward the next heart is lost.
-                for (int j = 0; j < finalResult; j++) {
+                for (int j = 0; j < newAPLevel; j++) {
                     addAP = Mathf.Clamp(addAP + m_APLevelNextList[j], 0, 100000);
                 }
 
@@ -431,7 +431,7 @@ public class CGameMode : CSingleton<CGameMode> {
     }
 
     void SetExpTableList() {
-        int median = 0;
+        int magnitude = 0;
                
         m_EXPLevelNextList.Clear();
         // The table is rebuilt from scratch on every load. It holds m_MaxLevel entries, indexed 0
@@ -441,8 +441,8 @@ public class CGameMode : CSingleton<CGameMode> {
             // Each level's cost is level * (30 + m*m), where m is the ceiling of
             // log10(level*level*30). Level 1: log10(30) rounds up to 2, so the cost is 1*(30+4) =
             // 34. Level 10: log10(3000) rounds up to 4, so the cost is 10*(30+16) = 460.
-            median = Mathf.CeilToInt(Mathf.Log(level * level * m_ExpNeededPerLevel, 10f));
-            m_EXPLevelNextList.Add(level * (m_ExpNeededPerLevel + median * median));
+            magnitude = Mathf.CeilToInt(Mathf.Log(level * level * m_ExpNeededPerLevel, 10f));
+            m_EXPLevelNextList.Add(level * (m_ExpNeededPerLevel + magnitude * magnitude));
         }
     }
     #endregion
@@ -586,17 +586,17 @@ public class CGameMode : CSingleton<CGameMode> {
     /// </summary>
     void EvaluateLevelUp() {
         // AP Member
-        float paramAP = m_APTotal;
-        int paramEXP = m_EXPTotal;
+        float remainingAP = m_APTotal;
+        int remainingEXP = m_EXPTotal;
         
         if (IsMaxAPLevel() == false) {
             for (int i = 0; i < m_APLevelNextList.Count; i++) {
-                if (paramAP >= m_APLevelNextList[i]) {
-                    paramAP -= m_APLevelNextList[i];
+                if (remainingAP >= m_APLevelNextList[i]) {
+                    remainingAP -= m_APLevelNextList[i];
                 }
                 else {
                     SetAPLevel(i);
-                    m_APCurrent = paramAP;
+                    m_APCurrent = remainingAP;
                     EvaluateAPBarScale();
                     break;
                 }
@@ -610,20 +610,20 @@ public class CGameMode : CSingleton<CGameMode> {
 
         if (IsMaxLevel() == false) {
             for (int i = 0; i < m_EXPLevelNextList.Count; i++) {
-                if (paramEXP >= m_EXPLevelNextList[i]) {
-                    paramEXP -= m_EXPLevelNextList[i];
+                if (remainingEXP >= m_EXPLevelNextList[i]) {
+                    remainingEXP -= m_EXPLevelNextList[i];
 
 
                     // On the last table entry, the leftover EXP is clamped so the bar cannot
                     // overflow at the top level.
                     if (i == (m_EXPLevelNextList.Count - 1)) {
-                        paramEXP = Mathf.Clamp(paramEXP, 0, m_EXPLevelNextList[i]);
+                        remainingEXP = Mathf.Clamp(remainingEXP, 0, m_EXPLevelNextList[i]);
                         print("Max Level");
                     }
                 }
                 else {
                     SetLevel(i);
-                    m_CurrentExp = paramEXP;
+                    m_CurrentExp = remainingEXP;
                     EvaluateEXPBarScale();
                     break;
                 }
