@@ -93,12 +93,12 @@ public class CGameMode_Karate : CSingleton<CGameMode_Karate>
 	{
 		StartCoroutine(DelayLoadData());
 
-		// i holds the child count and iteration is the counter. The break-icon group must have at
-		// least as many children as the board-icon group, since both are read at the same index.
-		for (int i = m_BoardIconGrp.transform.childCount, iteration = 0; iteration < i; iteration++)
+		// The break-icon group must have at least as many children as the board-icon group, since
+		// both are read at the same index.
+		for (int iconCount = m_BoardIconGrp.transform.childCount, i = 0; i < iconCount; i++)
 		{
-			m_BoardIcon.Add(m_BoardIconGrp.transform.GetChild(iteration).gameObject);
-			m_BoardBreakIcon.Add(m_BoardBreakIconGrp.transform.GetChild(iteration).gameObject);
+			m_BoardIcon.Add(m_BoardIconGrp.transform.GetChild(i).gameObject);
+			m_BoardBreakIcon.Add(m_BoardBreakIconGrp.transform.GetChild(i).gameObject);
 		}
 	}
 

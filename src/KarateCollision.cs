@@ -19,8 +19,8 @@ public class KarateCollision : MonoBehaviour {
 			return;
 
 		// Get the Force
-		float forceX = col.relativeVelocity.magnitude + col.impulse.magnitude;
-		if(forceX < 50)
+		float force = col.relativeVelocity.magnitude + col.impulse.magnitude;
+		if(force < 50)
 		{
 			col.gameObject.GetComponent<Rigidbody>().AddForce(Vector3.up * 1, ForceMode.Impulse);
 		}
