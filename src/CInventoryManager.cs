@@ -114,7 +114,7 @@ public class CInventoryManager : CSingleton<CInventoryManager>
         {
             GameObject invtBtn_prefab = Instantiate(Resources.Load("Invt_TopBtn")) as GameObject;
             invtBtn_prefab.transform.SetParent(m_UI_TopBtn_Slider.transform);
-            invtBtn_prefab.transform.localPosition = new Vector3(i * 500, 550, 0);
+            invtBtn_prefab.transform.localPosition = new Vector3(i * m_ScrollButtonOffsetX, 550, 0);
             Sprite setIconImg = Resources.Load<Sprite>("SetIcon/" + m_InventoryList[i].m_Name);
             invtBtn_prefab.GetComponent<Image>().sprite = setIconImg;
             I2.Loc.LocalizedString locSetName = m_InventoryList[i].m_Name;
@@ -220,16 +220,16 @@ public class CInventoryManager : CSingleton<CInventoryManager>
                     }
                 }
 
-                float mouseStartPosX = Input.mousePosition.x - m_MouseStartPos.x;             
-                float scrollPosX = m_UI_Slider.transform.localPosition.x + mouseStartPosX * 0.005f;
+                float mouseDeltaX = Input.mousePosition.x - m_MouseStartPos.x;             
+                float scrollPosX = m_UI_Slider.transform.localPosition.x + mouseDeltaX * 0.005f;
 
                 //  This logic only allow you to swipe item if
                 //  you swipe horizontally within certain ummm … "constraint"
                 if (!m_IsSwiping)
                 {
-                    float mouseFirstStartPosX = Input.mousePosition.x - m_MouseFirstStartPos.x;
+                    float dragDistanceX = Input.mousePosition.x - m_MouseFirstStartPos.x;
 
-                    if (Mathf.Abs(mouseFirstStartPosX) > 2f)
+                    if (Mathf.Abs(dragDistanceX) > 2f)
                     {
                         m_IsSwiping = true;
                     }
@@ -262,17 +262,17 @@ public class CInventoryManager : CSingleton<CInventoryManager>
                     return;
                 }
 
-                float mouseStartPosY = Input.mousePosition.x - m_MouseStartPos.x;
-                float scrollPosY = m_UI_TopBtn_Slider.transform.localPosition.x + mouseStartPosY * 1.5f;
+                float btnMouseDeltaX = Input.mousePosition.x - m_MouseStartPos.x;
+                float btnScrollPosX = m_UI_TopBtn_Slider.transform.localPosition.x + btnMouseDeltaX * 1.5f;
 
                 m_MaxScrollX = (m_InventoryList.Count - 1) * -m_ScrollButtonOffsetX;
-                scrollPosY = Mathf.Clamp(scrollPosY, m_MaxScrollX, 0);
+                btnScrollPosX = Mathf.Clamp(btnScrollPosX, m_MaxScrollX, 0);
 
-                m_UI_TopBtn_Slider.transform.localPosition = new Vector3(scrollPosY, m_UI_TopBtn_SliderStartPos.y, 0); ;
-                m_UI_TopBtn_LerpSlider.SetLerpPos(scrollPosY);
+                m_UI_TopBtn_Slider.transform.localPosition = new Vector3(btnScrollPosX, m_UI_TopBtn_SliderStartPos.y, 0); ;
+                m_UI_TopBtn_LerpSlider.SetLerpPos(btnScrollPosX);
                 m_MouseStartPos = Input.mousePosition;            
 
-                m_CurrentBtnSetIndex = Mathf.CeilToInt((scrollPosY - m_ScrollButtonOffsetX * 0.5f) / m_ScrollButtonOffsetX) * (-1);
+                m_CurrentBtnSetIndex = Mathf.CeilToInt((btnScrollPosX - m_ScrollButtonOffsetX * 0.5f) / m_ScrollButtonOffsetX) * (-1);
                 if (m_CurrentBtnSetIndex != m_PreviousBtnSetIndex)
                 {
                     EvaluateBtnSetSliderChanged();
@@ -284,11 +284,11 @@ public class CInventoryManager : CSingleton<CInventoryManager>
 
     private void EvaluateScrollerPosition()
     {
-        float posX = -m_ScrollItemOffsetX * m_CurrentItemIndex;
-        m_UI_LerpSlider.SetLerpPos(posX);
+        float itemScrollPosX = -m_ScrollItemOffsetX * m_CurrentItemIndex;
+        m_UI_LerpSlider.SetLerpPos(itemScrollPosX);
 
-        float posY = -m_ScrollButtonOffsetX * m_CurrentBtnSetIndex;
-        m_UI_TopBtn_LerpSlider.SetLerpPos(posY);
+        float btnScrollPosX = -m_ScrollButtonOffsetX * m_CurrentBtnSetIndex;
+        m_UI_TopBtn_LerpSlider.SetLerpPos(btnScrollPosX);
     }
     #endregion
 
