@@ -50,10 +50,10 @@ public class CRandomEvent : MonoBehaviour
 			return;
 		}
 		
-		int randomChance = CPlayerData.m_RandomEventChanceList [m_EventIndex];
+		int savedChance = CPlayerData.m_RandomEventChanceList [m_EventIndex];
 		// A stored value of zero or less counts as unset and is replaced by m_BaseChance.
-		if (randomChance > 0) {
-			m_EventTriggerChance = randomChance;
+		if (savedChance > 0) {
+			m_EventTriggerChance = savedChance;
 		} else {
 			ResetChance ();
 		}
@@ -198,12 +198,12 @@ public class CRandomEvent : MonoBehaviour
 			price = 250;
 		}
 
-		string itemType = CPlayerData.InventoryList[inventoryIndex].m_ItemList[itemIndex].m_Name;
+		string itemName = CPlayerData.InventoryList[inventoryIndex].m_ItemList[itemIndex].m_Name;
 
-		print (itemType);
+		print (itemName);
 		// The item prefab is loaded from Resources under "Item/" plus the item's m_Name, so prefab
 		// names must match item names exactly.
-		GameObject itemChild 			= Instantiate (Resources.Load ("Item/" + itemType)) as GameObject;
+		GameObject itemChild 			= Instantiate (Resources.Load ("Item/" + itemName)) as GameObject;
 		itemChild.transform.parent 		= m_ItemGrp.transform.GetChild (0).transform;   
 		itemChild.transform.localPosition = new Vector3 (0, 0, 0);
 		// Scaled up 300x to show as a UI-sized preview under the item group's first child.

@@ -42,8 +42,8 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
         {
             // First index of this level's set, e.g. level 4 with three per set gives indices 12,
             // 13 and 14.
-            int i = m_Level * m_SetPerLevel;
-            for (int Index = i; Index < (i + m_SetPerLevel); Index++)
+            int firstIndex = m_Level * m_SetPerLevel;
+            for (int Index = firstIndex; Index < (firstIndex + m_SetPerLevel); Index++)
             {
                 // Objectives already marked unlocked are skipped, so each one queues its cleared
                 // event at most once.
@@ -103,16 +103,16 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
         {
             // Same index range as EvaluateObjectiveClear, cut short at the end of the list when
             // fewer achievements are defined.
-            int i = m_Level * m_SetPerLevel;
-            for (int Index = i; Index < (i + m_SetPerLevel) && Index < m_AchievementList.Count; Index++)
+            int firstIndex = m_Level * m_SetPerLevel;
+            for (int Index = firstIndex; Index < (firstIndex + m_SetPerLevel) && Index < m_AchievementList.Count; Index++)
             {
                 //  Load objective cleared status
                 LoadObjectiveCleared(Index);
 
                 bool isCleared = m_AchievementList[Index].EvaluateUnlocked();
-                string Value = m_AchievementList[Index].GetName();
+                string objectiveName = m_AchievementList[Index].GetName();
 
-                CEventManager.QueueEvent(new CEventPlayer_ObjectiveUnlocked(Value, 
+                CEventManager.QueueEvent(new CEventPlayer_ObjectiveUnlocked(objectiveName, 
                                                                                     m_AchievementList[Index].GetPercentage(),
                                                                                     isCleared,
                                                                                     Index % m_SetPerLevel,//  Index Cleared
@@ -164,8 +164,8 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
         int ObjectClearCounter = 0;
         if (m_Level < m_MaxLevel)
         {
-            int i = m_Level * m_SetPerLevel;
-            for (int Index = i; Index < (i + m_SetPerLevel); Index++)
+            int firstIndex = m_Level * m_SetPerLevel;
+            for (int Index = firstIndex; Index < (firstIndex + m_SetPerLevel); Index++)
             {
                 bool isCleared = m_AchievementList[Index].EvaluateUnlocked();
                 if (isCleared)
@@ -193,11 +193,11 @@ public class ObjectiveManager : CSingleton<ObjectiveManager>
                                                 Property property,
                                                 int activationValue)
     {
-        Achievement x = new Achievement(theId, property, activationValue);
+        Achievement achievement = new Achievement(theId, property, activationValue);
         // Every defined achievement adds one unlocked flag, so the two lists stay the same length
         // and share indices; achievements must be defined through this method for that to hold.
         m_UnlockedAchivementSet.Add(false);
-        return x;
+        return achievement;
     }
 
     void OnEnable()

@@ -150,38 +150,38 @@ public class PoolingManager : CSingleton<PoolingManager>
 	/// <param name="rotation">Rotation.</param>
     public static GameObject ActivateObject(PoolObjectType objectType, Vector3 position, Quaternion rotation)
     {
-        List<GameObject> lhsType = new List<GameObject>();
+        List<GameObject> pool = new List<GameObject>();
 
         switch (objectType)
         {
             case PoolObjectType.endScreenCoin:
-                lhsType = m_EndScreenCoinList;
+                pool = m_EndScreenCoinList;
                 break;
             case PoolObjectType.coin:
-                lhsType = m_CoinList;
+                pool = m_CoinList;
                 break;
             case PoolObjectType.gem:
-                lhsType = m_GemList;
+                pool = m_GemList;
                 break;
             case PoolObjectType.coinFX:
-                lhsType = m_CoinFXList;
+                pool = m_CoinFXList;
                 break;
             case PoolObjectType.gemFX:
-                lhsType = m_GemFXList;
+                pool = m_GemFXList;
                 break;
             case PoolObjectType.hearts:
-                lhsType = m_HeartList;
+                pool = m_HeartList;
                 break;
         }
 
-        for (int i = 0; i < lhsType.Count; i++)
+        for (int i = 0; i < pool.Count; i++)
         {
-            if (!lhsType[i].activeSelf)
+            if (!pool[i].activeSelf)
             {
-                lhsType[i].transform.position = position;
-                lhsType[i].transform.rotation = rotation;
-                lhsType[i].SetActive(true);
-                return lhsType[i];
+                pool[i].transform.position = position;
+                pool[i].transform.rotation = rotation;
+                pool[i].SetActive(true);
+                return pool[i];
             }
         }
         return null;
